@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class BasicStuff : MonoBehaviour
+{
+    public static char[] trim_char_arry = { '"' };
+   
+}

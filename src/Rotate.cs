@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class Rotate : MonoBehaviour
+{
+	Vector3 angle;
+
+	void Start()
+	{
+		angle = transform.eulerAngles;
+	}
+
+	void Update()
+	{
+		// Spins about Y at 100 degrees per second, whatever the frame rate.
+		angle.y = angle.y + Time.deltaTime * 100;
+		transform.eulerAngles = angle;
+	}
+}
