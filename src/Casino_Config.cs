@@ -30,6 +30,8 @@ public class Casino_Config : MonoBehaviour
     {
         Inst = this;
         BaseURL = allServer[(int)_serverType];
+        if (!string.IsNullOrEmpty(System.Environment.GetEnvironmentVariable("CASINO_BASE_URL")))
+            BaseURL = System.Environment.GetEnvironmentVariable("CASINO_BASE_URL");
         if (_connectionType.Equals(ConnectionType.WebSocket))
         {
             connectionTyp = "WebSocket";

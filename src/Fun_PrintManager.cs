@@ -157,7 +157,7 @@ public class Fun_PrintManager : MonoBehaviour
     /// <summary>
     /// Draws the text reader line by line, then draws the barcode below the last line.
     /// </summary>
-    void pd_PrintPage(Object sender, System.Drawing.Printing.PrintPageEventArgs ev)
+    void pd_PrintPage(object sender, System.Drawing.Printing.PrintPageEventArgs ev)
     {
         float linesPerPage = 0;
         float yPos = 0;

@@ -160,6 +160,13 @@ public class YantraPopupManager : MonoBehaviour
     void SendEventToServer(int Index)
     {
         JSONObject data = new JSONObject();
+        string[] events = { "cancelbetReport", "TicketRecordReport", "", "TicketRecordReport", "BalanceHistoryReport", "" };
+        isBalanceLog = Index == 3;
+        if (events[Index] == "")
+            return;
+        data.AddField("en", events[Index]);
+        data.AddField("data", "");
+        SocketHandler.Inst.SendData(data);
     }
     #region Cancel Popup Code
     [SerializeField]

@@ -32,6 +32,10 @@ public class YantraTicketRecordPrefeb : MonoBehaviour
 
         JSONObject data = new JSONObject();
         data.AddField("ticketId", Barcode.text);
+        JSONObject req = new JSONObject();
+        req.AddField("en", "takeMoney");
+        req.AddField("data", data);
+        SocketHandler.Inst.SendData(req);
         claim.interactable = false;
     }
     void viewClicked()

@@ -1,8 +1,8 @@
 using UnityEngine;
 
-public class Sorat_SoundManager : MonoBehaviour
+public class Lucky12_SoundManager : MonoBehaviour
 {
-    public static Sorat_SoundManager Inst;
+    public static Lucky12_SoundManager Inst;
 
     [SerializeField] public AudioClip[] BG;
     [SerializeField] AudioClip[] SFX;

@@ -1,0 +1,4 @@
+static partial class Scenes
+{
+    public static void YantraGame() { }
+}

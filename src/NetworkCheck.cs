@@ -1,0 +1,9 @@
+using System.Net.NetworkInformation;
+
+public static class NetworkCheck
+{
+    public static bool IsInternetConnection()
+    {
+        return NetworkInterface.GetIsNetworkAvailable();
+    }
+}
