@@ -103,7 +103,7 @@ public class Casino_Config : MonoBehaviour
                     isUnderMaintence = true;
                     StartCoroutine(StartTimer(time));
                     maintenancePopup.transform.localScale = new Vector3(1f, 1f, 1f);
-                    yield return null;
+                    yield break;
                 }
                 else if (appVersion != Application.version.ToString())
                 {

@@ -29,28 +29,33 @@ namespace SmartDLL
                     doc.DocumentName = "Ticket";
                     doc.PrintPage += (sender, e) =>
                     {
+                        // Layout is in page units (1/100 inch) and drawn in points: under Mono,
+                        // text drawn with the default Display unit lands 100/72 too far and too
+                        // big next to the images, while in points text and images agree.
                         Graphics g = e.Graphics;
+                        g.PageUnit = GraphicsUnit.Point;
+                        const float pt = 0.72f;   // points per 1/100 inch
                         Rectangle area = e.MarginBounds;
-                        float y = area.Top;
+                        float x = area.Left, y = area.Top;
 
                         if (logo != null)
                         {
                             float w = Math.Min(logoWidth > 0 ? logoWidth : logo.Width, area.Width);
                             float h = w * logo.Height / logo.Width;
-                            g.DrawImage(logo, area.Left, y, w, h);
+                            g.DrawImage(logo, x * pt, y * pt, w * pt, h * pt);
                             y += h + 5;
                         }
 
+                        // Drawn at a point: libgdiplus printed nothing when given a layout box.
                         string body = text ?? "";
-                        SizeF size = g.MeasureString(body, font, area.Width);
-                        g.DrawString(body, font, Brushes.Black, new RectangleF(area.Left, y, area.Width, size.Height + font.GetHeight(g)));
-                        y += Math.Max(textHeight, size.Height) + 5;
+                        g.DrawString(body, font, Brushes.Black, x * pt, y * pt);
+                        y += Math.Max(textHeight, g.MeasureString(body, font).Height / pt) + 5;
 
                         if (barcode != null)
                         {
                             float h = barcodeHeight > 0 ? barcodeHeight : barcode.Height;
                             float w = Math.Min(h * barcode.Width / barcode.Height, area.Width);
-                            g.DrawImage(barcode, area.Left, y, w, h);
+                            g.DrawImage(barcode, x * pt, y * pt, w * pt, h * pt);
                         }
                         e.HasMorePages = false;
                     };
