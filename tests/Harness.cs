@@ -130,6 +130,13 @@ sealed class Session : IDisposable
             }
     }
 
+    /// <summary>The payload line the receiver logs after a server message's name.</summary>
+    public string ExpectData(string eventName, int seconds = 20)
+    {
+        Expect("event name-----" + eventName, seconds);
+        return Expect(l => true, "data of " + eventName, 5);
+    }
+
     /// <summary>True when no output line after the last one found holds text.</summary>
     public bool Absent(string text)
     {
@@ -152,7 +159,8 @@ sealed class Session : IDisposable
 
     /// <summary>The value shown for the object at the end of an output path, e.g. "History/Txt_TotalPlay".</summary>
     public static string Value(string shown, string path) =>
-        shown.Split('\n').Where(l => l.StartsWith(path + ": ") || l.StartsWith(path + " [")).Select(l => l.Substring(l.IndexOf(": ") + 2)).FirstOrDefault();
+        shown.Split('\n').Where(l => l.StartsWith(path + ": ") || l.StartsWith(path + " ["))
+            .Select(l => l.Substring(path.Length)).Select(l => l.Contains(": ") ? l.Substring(l.IndexOf(": ") + 2) : l.Substring(l.IndexOf(']') + 1).Trim()).FirstOrDefault();
 
     public void Dispose()
     {
