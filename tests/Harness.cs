@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Xunit;
 
@@ -159,8 +160,8 @@ sealed class Session : IDisposable
 
     /// <summary>The value shown for the object at the end of an output path, e.g. "History/Txt_TotalPlay".</summary>
     public static string Value(string shown, string path) =>
-        shown.Split('\n').Where(l => l.StartsWith(path + ": ") || l.StartsWith(path + " ["))
-            .Select(l => l.Substring(path.Length)).Select(l => l.Contains(": ") ? l.Substring(l.IndexOf(": ") + 2) : l.Substring(l.IndexOf(']') + 1).Trim()).FirstOrDefault();
+        shown.Split('\n').Select(l => Regex.Match(l, "^" + Regex.Escape(path) + @"(?: \[\w+\])?(?:: ?(.*)| (\(locked\))|$)"))
+            .Where(m => m.Success).Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Groups[2].Value).FirstOrDefault();
 
     public void Dispose()
     {

@@ -351,3 +351,26 @@ public class YantraPopupJobs
         }
     }
 }
+
+public class YantraRules
+{
+    [Fact]
+    public void AllBetOverCreditIsRefused_AndClosedBettingRevertsEdits()
+    {
+        using (Session s = Yantra.Enter("user24"))
+        {
+            Yantra.BettingOpen(s, 3);
+            s.Run("type BetSystemYantra.numberButtons[2].BetPosition 4", "key F3", "type YantraGM.allBetInputField 100", "key Return");
+            string board = s.Show("YantraGM");
+            Assert.Equal("Not Enough Credit Points !!", Session.Value(board, "CreditError"));
+            Assert.Equal("", Session.Value(board, "Board/Shree/BetPosition"));
+            Assert.Equal("9956", Session.Value(board, "CraditAmountText"));
+            s.Run("key Escape", "wait " + Math.Max(0, Yantra.SecondsLeft(s) - 18));
+            s.Run("type BetSystemYantra.numberButtons[2].BetPosition 9", "type BetSystemYantra.numberButtons[5].BetPosition 2");
+            board = s.Show("YantraGM");
+            Assert.Equal("4", Session.Value(board, "Board/Sudarshan/BetPosition"));
+            Assert.Equal("", Session.Value(board, "Board/Love/BetPosition"));
+            Assert.Equal("9956", Session.Value(board, "CraditAmountText"));
+        }
+    }
+}
