@@ -1,5 +1,5 @@
 // Stand-in for the casino game server, which can't be had: a plain Node.js + socket.io 4 server
-// with in-memory state that speaks the message contract of /work/shared/PROTOCOL.md. Every answer
+// with in-memory state that speaks the messages the client scripts send and read. Every answer
 // is computed from what was asked and what happened before; rounds run on timers from the start.
 'use strict';
 const http = require('http'), fs = require('fs'), path = require('path'), crypto = require('crypto');
