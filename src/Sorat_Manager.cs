@@ -556,6 +556,7 @@ public class Sorat_Manager : MonoBehaviour
         if (!Take)
         {
             CLEAR_FOR_NEW_ROUND();
+            BetPlaced = false;
         }
 
         TxtPlayChips.text = "0";
@@ -736,6 +737,7 @@ public class Sorat_Manager : MonoBehaviour
         Take = false;
         TotalWin_Chips = double.Parse(data.GetField("total_win_amount").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         TxtWinChips.text = TotalWin_Chips.ToString();
+        Sorat_Congratulation.Inst.OPEN_CONGRATS(TotalWin_Chips.ToString());
         PlayerPrefs.SetString("lastWiningSR_Number", Win_Number);
         if (Take == true)
         {

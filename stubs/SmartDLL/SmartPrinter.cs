@@ -30,25 +30,31 @@ namespace SmartDLL
                     doc.PrintPage += (sender, e) =>
                     {
                         Graphics g = e.Graphics;
-                        Rectangle area = e.MarginBounds;
+                        // Laid out in points: on a printer page libgdiplus places text in points
+                        // whatever the page unit (images follow the unit), so in 1/100 inch the
+                        // text would be cut off and run over the barcode.
+                        g.PageUnit = GraphicsUnit.Point;
+                        const float pt = 0.72f;
+                        Rectangle m = e.MarginBounds;
+                        var area = new RectangleF(m.X * pt, m.Y * pt, m.Width * pt, m.Height * pt);
                         float y = area.Top;
 
                         if (logo != null)
                         {
-                            float w = Math.Min(logoWidth > 0 ? logoWidth : logo.Width, area.Width);
+                            float w = Math.Min((logoWidth > 0 ? logoWidth : logo.Width) * pt, area.Width);
                             float h = w * logo.Height / logo.Width;
                             g.DrawImage(logo, area.Left, y, w, h);
-                            y += h + 5;
+                            y += h + 5 * pt;
                         }
 
                         string body = text ?? "";
-                        SizeF size = g.MeasureString(body, font, area.Width);
+                        SizeF size = g.MeasureString(body, font, (int)area.Width);
                         g.DrawString(body, font, Brushes.Black, new RectangleF(area.Left, y, area.Width, size.Height + font.GetHeight(g)));
-                        y += Math.Max(textHeight, size.Height) + 5;
+                        y += Math.Max(textHeight * pt, size.Height) + 5 * pt;
 
                         if (barcode != null)
                         {
-                            float h = barcodeHeight > 0 ? barcodeHeight : barcode.Height;
+                            float h = (barcodeHeight > 0 ? barcodeHeight : barcode.Height) * pt;
                             float w = Math.Min(h * barcode.Width / barcode.Height, area.Width);
                             g.DrawImage(barcode, area.Left, y, w, h);
                         }
