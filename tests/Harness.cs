@@ -73,10 +73,10 @@ sealed class Session : IDisposable
     int cursor;
     public readonly string PrefsFile;
 
-    public Session(Server server = null, string appVersion = "1.0", string prefsFile = null)
+    public Session(Server server = null, string appVersion = "1.0", params (string, string)[] settings)
     {
         server = server ?? Server.Shared;
-        PrefsFile = prefsFile ?? Path.Combine(Path.GetTempPath(), "player-test-" + Process.GetCurrentProcess().Id + "-" + Interlocked.Increment(ref count) + ".json");
+        PrefsFile = Path.Combine(Path.GetTempPath(), "player-test-" + Process.GetCurrentProcess().Id + "-" + Interlocked.Increment(ref count) + ".json");
         var info = new ProcessStartInfo("mono", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Player.exe"))
         {
             UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
@@ -86,6 +86,7 @@ sealed class Session : IDisposable
         info.EnvironmentVariables["APP_VERSION"] = appVersion;
         info.EnvironmentVariables["PLAYERPREFS_FILE"] = PrefsFile;
         info.EnvironmentVariables["MONO_IOMAP"] = "all";
+        foreach (var (key, value) in settings) info.EnvironmentVariables[key] = value;
         process = Process.Start(info);
         process.OutputDataReceived += (s, e) => { if (e.Data != null) lock (lines) { lines.Add(e.Data); Monitor.PulseAll(lines); } };
         process.ErrorDataReceived += (s, e) => { if (e.Data != null) lock (lines) { lines.Add(e.Data); Monitor.PulseAll(lines); } };
@@ -94,9 +95,9 @@ sealed class Session : IDisposable
     }
 
     /// <summary>A session logged in as user and showing Home.</summary>
-    public static Session LoggedIn(string user, string password = "1234")
+    public static Session LoggedIn(string user, string password = "1234", params (string, string)[] settings)
     {
-        var s = new Session();
+        var s = new Session(null, "1.0", settings);
         s.Login(user, password);
         s.Expect("Current DATE");
         return s;

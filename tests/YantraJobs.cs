@@ -272,7 +272,7 @@ public class YantraInfoJobs
             Assert.Equal("1-" + now.Month + "-" + now.Year, Session.Value(s.Show("Fun_GameInfo"), "TxtFrom_CAL"));
             s.Run("call Fun_GameInfo.CLICK_REFRESH");
             Assert.Equal(now.ToString("d/M/yyyy"), Session.Value(s.Show("Fun_GameInfo"), "TxtFrom_CAL"));
-            s.Run("call Fun_GameInfo.CLOSE_INFO_SCREEN");
+            s.Run("call Fun_GameInfo.CLOSE_INFO_SCREEN", "wait 0.4");
 
             string win = Yantra.PlaceBet(s, 3, 1);
             s.Expect("event name-----" + Yantra.NewRound, Server.Round3D + Server.Spin + 10);

@@ -1,4 +1,5 @@
 // The persistent objects the Unity project keeps across scenes, composed in code.
+using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -9,7 +10,9 @@ static partial class Scenes
     public static void Persistent()
     {
         GameObject root = Obj("DontDestroyOnLoad", null, typeof(DontDestroyOnLoad));
-        Add<GS>("GS", root);
+        GS gs = Add<GS>("GS", root);
+        gs.Print_V = Environment.GetEnvironmentVariable("GS_PRINT_V") != "false";
+        gs.Last_10Sec_Bet = Environment.GetEnvironmentVariable("GS_LAST_10SEC_BET") == "true";
 
         Casino_Config config = Add<Casino_Config>("Casino_Config", root);
         Set(config, "_connectionType", ConnectionType.ChooseServer);
