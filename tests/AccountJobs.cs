@@ -153,7 +153,11 @@ public class AccountJobs
     {
         using (var s = Session.LoggedIn("user07"))
         {
-            s.Run("call HomeHendler.Open_ChangePass_SC", "type HomeHendler.Input_OldPass 1234", "type HomeHendler.Input_NewPass 5678",
+            s.Run("call HomeHendler.Open_ChangePass_SC", "type HomeHendler.Input_OldPass 123", "call HomeHendler.Btn_ChangePassword", "wait 0.4");
+            Assert.Equal("Please enter your current password.!", Session.Value(s.Show("CommenMSG"), "MSG_Popup/Txt_Message"));
+            s.Run("type HomeHendler.Input_OldPass 1234", "call HomeHendler.Btn_ChangePassword", "wait 0.4");
+            Assert.Equal("Please enter new or confirm password.!", Session.Value(s.Show("CommenMSG"), "MSG_Popup/Txt_Message"));
+            s.Run("type HomeHendler.Input_NewPass 5678",
                 "type HomeHendler.Input_ConfPass 5679", "call HomeHendler.Btn_ChangePassword", "wait 0.4");
             Assert.Equal("New password and confirm password not match.!", Session.Value(s.Show("CommenMSG"), "MSG_Popup/Txt_Message"));
             s.Run("type HomeHendler.Input_ConfPass 5678", "call HomeHendler.Btn_ChangePassword");
@@ -169,15 +173,22 @@ public class AccountJobs
     [Fact]
     public void J8_HomeHistory_DefaultsToTodayAndShowsTheTotals()
     {
-        using (var s = Session.LoggedIn("user08"))
+        using (Session s = Sorat.Enter("user08"))
         {
-            string today = DateTime.Now.ToString("dd");
+            Sorat.PlaceBet(s, 3, "Cow");
+            s.Run("call Sorat_Manager.CLOSE_GAME");
+            s.Expect("Current DATE");
             s.Run("call HomeHendler.Open_History");
             s.Expect("\"from\":\"" + DateTime.Now.ToString("dd/MM/yyyy") + "\"");
             s.Run("wait 1");
             string shown = s.Show("HomeHendler");
-            Assert.Equal(today, Session.Value(shown, "History/F_Txt_Date"));
-            Assert.Equal("0", Session.Value(shown, "History/Txt_TotalPlay"));
+            Assert.Equal(DateTime.Now.ToString("dd"), Session.Value(shown, "History/F_Txt_Date"));
+            Assert.Equal("50", Session.Value(shown, "History/Txt_TotalPlay"));
+            Assert.Equal("50", Session.Value(shown, "History/Txt_Total_End"));
+            s.Run("type HomeHendler.F_Txt_Year " + (DateTime.Now.Year + 1), "type HomeHendler.T_Txt_Year " + (DateTime.Now.Year + 1), "call HomeHendler.Open_History");
+            s.Expect("event name-----GAME_HISTORY");
+            s.Run("wait 0.5");
+            Assert.Equal("0", Session.Value(s.Show("HomeHendler"), "History/Txt_TotalPlay"));
         }
     }
 
