@@ -21,7 +21,8 @@ static class Sorat
     public static void BettingOpen(Session s)
     {
         string board = s.Show("Sorat_Manager");
-        if (Session.Value(board, "BTN_BET") != "" || int.Parse(Session.Value(board, "Sorat_Timmerhendler/TXT_Timer_Counter")) < 14)
+        int.TryParse(Session.Value(board, "Sorat_Timmerhendler/TXT_Timer_Counter"), out int left);
+        if (Session.Value(board, "BTN_BET") != "" || left < 14)
         {
             s.Expect("event name-----" + NewRound, Server.RoundSorat + Server.Spin + 10);
             s.Run("wait 0.3");
