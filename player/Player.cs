@@ -221,7 +221,7 @@ public class Player
     void Type(string path, string text)
     {
         object target = Resolve(path);
-        if (target is GameObject go) target = (object)go.GetComponent<TMP_InputField>() ?? (object)go.GetComponent<InputField>() ?? go.GetComponent<Dropdown>();
+        if (target is GameObject go) target = (object)go.GetComponent<TextInput>() ?? go.GetComponent<Dropdown>();
         if (target is Dropdown dropdown)
         {
             int index = dropdown.options.FindIndex(o => o.text == text);
@@ -229,12 +229,10 @@ public class Player
             dropdown.value = index;
             return;
         }
-        if (!(target is Selectable field) || !(target is TMP_InputField || target is InputField)) throw new ArgumentException(path + " is not an input field");
+        if (!(target is TextInput field)) throw new ArgumentException(path + " is not an input field");
         field.Select();
-        Action<string> set = target is TMP_InputField tmp ? (Action<string>)(v => tmp.text = v) : v => ((InputField)target).text = v;
-        Func<string> get = target is TMP_InputField tmp2 ? (Func<string>)(() => tmp2.text) : () => ((InputField)target).text;
-        if (text == "") { set(""); return; }
-        for (int i = 0; i < text.Length; i++) set(i == 0 ? text.Substring(0, 1) : get() + text[i]);
+        if (text == "") field.text = "";
+        for (int i = 0; i < text.Length; i++) field.text = i == 0 ? text.Substring(0, 1) : field.text + text[i];
     }
 
     /// <summary>Prints the texts, inputs, toggles and buttons under a component's object that the screen shows.</summary>
@@ -263,8 +261,7 @@ public class Player
             GameObject g = child.gameObject;
             if (g.GetComponent<Text>() is Text text) Console.WriteLine("  " + path + ": " + text.text);
             if (g.GetComponent<TMP_Text>() is TMP_Text tmpText) Console.WriteLine("  " + path + ": " + tmpText.text);
-            if (g.GetComponent<InputField>() is InputField input) Console.WriteLine("  " + path + " [input]: " + input.text);
-            if (g.GetComponent<TMP_InputField>() is TMP_InputField tmpInput) Console.WriteLine("  " + path + " [input]: " + tmpInput.text);
+            if (g.GetComponent<TextInput>() is TextInput input) Console.WriteLine("  " + path + " [input]: " + input.text);
             if (g.GetComponent<Toggle>() is Toggle toggle) Console.WriteLine("  " + path + " [toggle]: " + (toggle.isOn ? "on" : "off"));
             if (g.GetComponent<Dropdown>() is Dropdown dd) Console.WriteLine("  " + path + " [dropdown]: " + (dd.value < dd.options.Count ? dd.options[dd.value].text : ""));
             if (g.GetComponent<Button>() is Button button) Console.WriteLine("  " + path + " [button]" + (button.interactable ? "" : " (locked)"));

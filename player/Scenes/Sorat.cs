@@ -82,14 +82,7 @@ static partial class Scenes
         Set(info, "PFB_GAME_REPORT", Prefab(Obj("PFB_GAME_REPORT", null, typeof(Sorat_PFB_Report))));
         Set(info, "PFB_GAME_TURNOVER", Prefab(Obj("PFB_GAME_TURNOVER", null, typeof(Fun_PFB_Report))));
 
-        CalendarController calendar = Add<CalendarController>("CalendarController", gi);
-        calendar._calendarPanel = Obj("CalendarPanel", calendar.gameObject);
-        calendar._monthNumText = Add<Text>("Month", calendar._calendarPanel);
-        calendar._yearNumText = Add<Text>("Year", calendar._calendarPanel);
-        calendar._itemContent = Obj("Days", calendar._calendarPanel).transform;
-        GameObject dateItem = Obj("DateItem", null, typeof(CalendarDateItem));
-        Add<Text>("Text", dateItem);
-        calendar._item = Prefab(dateItem);
+        Calendar(gi);
 
         Closed(Add<Sorat_Congratulation>("Sorat_Congratulation", canvas).gameObject);
         Sorat_ScenTicket scan = Add<Sorat_ScenTicket>("Sorat_ScenTicket", canvas);

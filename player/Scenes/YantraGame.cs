@@ -15,6 +15,20 @@ static partial class Scenes
     static List<YantraViewPrefeb> ViewRows(GameObject view) =>
         Enumerable.Range(0, 10).Select(i => Add<YantraViewPrefeb>("Row" + i, view)).ToList();
 
+    /// <summary>The date picker, on the object named "CalendarController": panel, month, year, days.</summary>
+    static CalendarController Calendar(GameObject parent)
+    {
+        CalendarController cal = Add<CalendarController>("CalendarController", parent);
+        cal._calendarPanel = Obj("_calendarPanel", cal.gameObject);
+        cal._yearNumText = Add<Text>("_yearNumText", cal._calendarPanel);
+        cal._monthNumText = Add<Text>("_monthNumText", cal._calendarPanel);
+        cal._itemContent = Obj("_itemContent", cal._calendarPanel).transform;
+        GameObject day = Obj("Day", null, typeof(CalendarDateItem));
+        Add<Text>("Text", day);
+        cal._item = Prefab(day);
+        return cal;
+    }
+
     public static void YantraGame()
     {
         GameObject canvas = Obj("YantraCanvas", null);
@@ -133,15 +147,7 @@ static partial class Scenes
         GameObject report = Prefab(Obj("PFB_REPORT", null, typeof(Fun_PFB_Report)));
         foreach (string field in new[] { "PFB_GAME_REPORT", "PFB_BALANCE_LOG", "PFB_GAME_TURNOVER" }) Set(info, field, report);
 
-        CalendarController cal = Add<CalendarController>("CalendarController", f);
-        Set(info, "CalendarObj", cal.gameObject);
-        cal._calendarPanel = Obj("_calendarPanel", cal.gameObject);
-        cal._yearNumText = Add<Text>("_yearNumText", cal._calendarPanel);
-        cal._monthNumText = Add<Text>("_monthNumText", cal._calendarPanel);
-        cal._itemContent = Obj("_itemContent", cal._calendarPanel).transform;
-        GameObject day = Obj("Day", null, typeof(CalendarDateItem));
-        Add<Text>("Text", day);
-        cal._item = Prefab(day);
+        Set(info, "CalendarObj", Calendar(f).gameObject);
 
         // The last-wins strip: a number text (child 0) and an x image (child 1) per slot.
         Fun_History history = Add<Fun_History>("Fun_History", canvas);

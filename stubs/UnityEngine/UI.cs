@@ -37,11 +37,6 @@ namespace UnityEngine.EventSystems
     public interface IEventSystemHandler { }
     public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
     public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
-
-    public class EventSystem : MonoBehaviour
-    {
-        public static GameObject currentSelected => UI.Selectable.current?.gameObject;
-    }
 }
 
 namespace UnityEngine.UI
@@ -83,7 +78,6 @@ namespace UnityEngine.UI
         }
         protected virtual void OnSelected() { }
         protected virtual void OnDeselected() { }
-        public bool isFocused => current == (object)this;
     }
 
     public class Button : Selectable
@@ -98,15 +92,12 @@ namespace UnityEngine.UI
         }
     }
 
-    public class InputField : Selectable
+    /// <summary>What InputField and TMP_InputField share here: a new text fires onValueChanged.</summary>
+    public class TextInput : Selectable
     {
-        public class OnChangeEvent : UnityEvent<string> { }
-        public class SubmitEvent : UnityEvent<string> { }
         string value = "";
-        public OnChangeEvent onValueChanged = new OnChangeEvent();
-        public SubmitEvent onEndEdit = new SubmitEvent();
+        public UnityEvent<string> onValueChanged = new UnityEvent<string>();
 
-        /// <summary>A new value fires onValueChanged.</summary>
         public string text
         {
             get => value;
@@ -118,8 +109,9 @@ namespace UnityEngine.UI
                 onValueChanged.Invoke(v);
             }
         }
-        public void ActivateInputField() => Select();
     }
+
+    public class InputField : TextInput { }
 
     public class Toggle : Selectable
     {
@@ -178,31 +170,11 @@ namespace TMPro
 
     public class TextMeshProUGUI : TMP_Text { }
 
-    public class TMP_InputField : Selectable
+    public class TMP_InputField : TextInput
     {
-        public class OnChangeEvent : UnityEvent<string> { }
-        public class SelectionEvent : UnityEvent<string> { }
-        public class SubmitEvent : UnityEvent<string> { }
-        string value = "";
-        public OnChangeEvent onValueChanged = new OnChangeEvent();
-        public SelectionEvent onSelect = new SelectionEvent();
-        public SelectionEvent onDeselect = new SelectionEvent();
-        public SubmitEvent onEndEdit = new SubmitEvent();
-
-        /// <summary>A new value fires onValueChanged, as in TextMesh Pro.</summary>
-        public string text
-        {
-            get => value;
-            set
-            {
-                string v = value ?? "";
-                if (v == this.value) return;
-                this.value = v;
-                onValueChanged.Invoke(v);
-            }
-        }
-        protected override void OnSelected() => onSelect.Invoke(value);
-        protected override void OnDeselected() { onEndEdit.Invoke(value); onDeselect.Invoke(value); }
-        public void ActivateInputField() => Select();
+        public UnityEvent<string> onSelect = new UnityEvent<string>();
+        public UnityEvent<string> onDeselect = new UnityEvent<string>();
+        protected override void OnSelected() => onSelect.Invoke(text);
+        protected override void OnDeselected() => onDeselect.Invoke(text);
     }
 }
