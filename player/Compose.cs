@@ -51,8 +51,6 @@ static class Compose
         return null;
     }
 
-    public static List<T> List<T>(IEnumerable<T> items) => new List<T>(items);
-
     public static List<int> Zeros(int count) => Enumerable.Repeat(0, count).ToList();
 
     public static Sprite Sprite(string name) => UnityEngine.Sprite.Blank(name);

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's player loop (not a Unity API): scenes, the lifecycle calls
-// (Awake, OnEnable, Start, Update, OnDisable, OnDestroy, OnApplicationQuit), coroutines,
+// (Awake, OnEnable, Start, Update, OnDisable, OnApplicationQuit), coroutines,
 // Invoke by name and Destroy at the end of the frame. The player (player/) drives it.
 using System;
 using System.Collections;
@@ -42,8 +42,6 @@ namespace UnityEngine
 
         // ---------------------------------------------------------------- scenes
         public static void RegisterScene(string name, Action build) => sceneBuilders[name] = build;
-        public static bool HasScene(string name) => sceneBuilders.ContainsKey(name);
-        public static string ActiveSceneName => activeScene.name;
 
         internal static void RequestScene(string name, AsyncOperation op)
         {
@@ -92,19 +90,6 @@ namespace UnityEngine
         }
 
         internal static IEnumerable<GameObject> Roots() => activeScene.roots.Concat(ddolScene.roots).Where(g => !g.destroyed).ToList();
-
-        internal static IEnumerable<GameObject> AllActiveObjects()
-        {
-            var list = new List<GameObject>();
-            void Walk(GameObject g)
-            {
-                if (!g.activeInHierarchy) return;
-                list.Add(g);
-                foreach (Transform c in g.transform.children.ToList()) Walk(c.gameObject);
-            }
-            foreach (GameObject r in Roots()) Walk(r);
-            return list;
-        }
 
         /// <summary>Every object of the loaded scenes, active or not, depth first.</summary>
         public static List<GameObject> AllObjects()
@@ -283,9 +268,6 @@ namespace UnityEngine
                 if (co.done) coroutines.Remove(co);
             }
 
-            foreach (Behaviour b in behaviours.ToList())
-                if (b.started && b.isActiveAndEnabled) Send(b, "LateUpdate");
-
             foreach (var d in destroyQueue.ToList())
                 if (Time.time >= d.at) { destroyQueue.Remove(d); DestroyNow(d.obj); }
             Input.EndFrame();
@@ -364,9 +346,6 @@ namespace UnityEngine
         internal static void CancelInvoke(MonoBehaviour target, string method) =>
             invokes.RemoveAll(i => i.target == (object)target && (method == null || i.method == method));
 
-        internal static bool IsInvoking(MonoBehaviour target, string method) =>
-            invokes.Any(i => i.target == (object)target && i.method == method);
-
         // ---------------------------------------------------------------- destroy
         internal static void ScheduleDestroy(Object obj, float t) => destroyQueue.Add((obj, Time.time + t));
 
@@ -394,7 +373,6 @@ namespace UnityEngine
             if (c is Behaviour b)
             {
                 DisableBehaviour(b, true);
-                if (b.awoken) Send(b, "OnDestroy");
                 behaviours.Remove(b);
                 startQueue.Remove(b);
                 if (b is MonoBehaviour mb) { StopCoroutines(mb); CancelInvoke(mb, null); }
@@ -440,7 +418,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject src, Dictionary<object, object> map)
         {
-            var copy = new GameObject(src.name, true) { activeSelfFlag = src.activeSelfFlag, tag = src.tag };
+            var copy = new GameObject(src.name, true) { activeSelfFlag = src.activeSelfFlag };
             map[src] = copy;
             Transform st = src.transform, ct = copy.transform;
             map[st] = ct;

@@ -40,16 +40,11 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => Destroy(obj, 0f);
         public static void Destroy(Object obj, float t) { if (obj != null) EngineHost.ScheduleDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { if (obj != null) EngineHost.DestroyNow(obj); }
-
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
             if (go != null && go.transform.parent == null) EngineHost.MoveToScene(go, EngineHost.ddolScene);
         }
-
-        public static T FindObjectOfType<T>() where T : Object =>
-            EngineHost.AllActiveObjects().SelectMany(g => g.components).OfType<T>().FirstOrDefault();
     }
 
     public sealed class GameObject : Object
@@ -78,9 +73,6 @@ namespace UnityEngine
         public bool activeSelf => activeSelfFlag;
         public bool activeInHierarchy =>
             activeSelfFlag && !destroyed && (tr.parentTr == null ? !isAsset && sceneData != null : tr.parentTr.gameObject.activeInHierarchy);
-        public SceneManagement.Scene scene => new SceneManagement.Scene(sceneData);
-        public string tag { get; set; } = "Untagged";
-        public bool CompareTag(string t) => tag == t;
 
         public void SetActive(bool value)
         {
@@ -152,7 +144,6 @@ namespace UnityEngine
         public GameObject gameObject => go;
         public Transform transform => go.transform;
         public override string name { get => go.name; set => go.name = value; }
-        public string tag { get => go.tag; set => go.tag = value; }
         public T GetComponent<T>() => go.GetComponent<T>();
         public Component GetComponent(Type t) => go.GetComponent(t);
         public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
@@ -171,20 +162,15 @@ namespace UnityEngine
         public Vector3 position { get => localPosition; set => localPosition = value; }
         public Quaternion rotation { get => localRotation; set => localRotation = value; }
         public Vector3 eulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => eulerAngles; set => eulerAngles = value; }
         public void Rotate(float x, float y, float z) => localRotation = localRotation * Quaternion.Euler(x, y, z);
 
         public Transform parent { get => parentTr; set => SetParent(value); }
-        public Transform root => parentTr == null ? this : parentTr.root;
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays) => EngineHost.Reparent(this, p, -1);
 
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public int GetSiblingIndex() => parentTr == null ? 0 : parentTr.children.IndexOf(this);
-        public void SetSiblingIndex(int i) { if (parentTr != null) { parentTr.children.Remove(this); parentTr.children.Insert(Math.Min(i, parentTr.children.Count), this); } }
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
+        public void SetAsFirstSibling() { if (parentTr != null) { parentTr.children.Remove(this); parentTr.children.Insert(0, this); } }
 
         /// <summary>Finds a child by name or by a path of names, active or not.</summary>
         public Transform Find(string path)
@@ -204,7 +190,6 @@ namespace UnityEngine
     {
         [NonSerialized] public Vector3 anchoredPosition3D;
         [NonSerialized] public Rect rect = new Rect(0, 0, 1920, 1080);
-        public Vector2 anchoredPosition { get => anchoredPosition3D; set => anchoredPosition3D = value; }
     }
 
     public class Behaviour : Component
@@ -223,12 +208,10 @@ namespace UnityEngine
     {
         public Coroutine StartCoroutine(IEnumerator routine) => EngineHost.StartCoroutine(this, routine);
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopAllCoroutines() => EngineHost.StopCoroutines(this);
         public void Invoke(string methodName, float time) => EngineHost.AddInvoke(this, methodName, time, -1f);
         public void InvokeRepeating(string methodName, float time, float repeatRate) => EngineHost.AddInvoke(this, methodName, time, repeatRate);
         public void CancelInvoke() => EngineHost.CancelInvoke(this, null);
         public void CancelInvoke(string methodName) => EngineHost.CancelInvoke(this, methodName);
-        public bool IsInvoking(string methodName) => EngineHost.IsInvoking(this, methodName);
         public static void print(object message) => Debug.Log(message);
     }
 

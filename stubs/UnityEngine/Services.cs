@@ -17,7 +17,6 @@ namespace UnityEngine
         public static TextWriter Output = Console.Out;
         internal static event Action<string> Logged;
         public static void Log(object message) => Write(message == null ? "Null" : message.ToString());
-        public static void LogWarning(object message) => Write(message == null ? "Null" : message.ToString());
         public static void LogError(object message) => Write(message == null ? "Null" : message.ToString());
         public static void LogException(Exception e) => Write(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
         static void Write(string line)
@@ -31,8 +30,6 @@ namespace UnityEngine
     {
         public static float deltaTime { get; private set; }
         public static float time { get; private set; }
-        public static float unscaledTime => EngineHost.Realtime;
-        public static float realtimeSinceStartup => EngineHost.Realtime;
         public static int frameCount { get; private set; }
         public static float maximumDeltaTime = 0.3333333f;
         internal static void Advance(float dt)
@@ -90,7 +87,6 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetMouseButtonDown(int button) => down.Contains(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonUp(int button) => up.Contains(KeyCode.Mouse0 + button);
-        public static bool GetMouseButton(int button) => held.Contains(KeyCode.Mouse0 + button);
     }
 
     public static class PlayerPrefs
@@ -121,9 +117,6 @@ namespace UnityEngine
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) => Values.TryGetValue(key, out object v) ? Convert.ToString(v) : defaultValue;
         public static void SetString(string key, string value) { Values[key] = value; Save(); }
-        public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out object v) ? Convert.ToInt32(v) : defaultValue;
-        public static void SetInt(string key, int value) { Values[key] = value; Save(); }
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
         public static void DeleteAll() { Values.Clear(); Save(); }
         public static void Save() { if (file != null) File.WriteAllText(file, JsonConvert.SerializeObject(Values)); }
     }
@@ -229,14 +222,12 @@ namespace UnityEngine
     public class WWW
     {
         volatile bool done;
-        public string url { get; }
         public string text { get; private set; } = "";
         public string error { get; private set; }
         public bool isDone => done;
 
         public WWW(string url)
         {
-            this.url = url;
             Task.Run(() =>
             {
                 try
@@ -257,8 +248,6 @@ namespace UnityEngine.SceneManagement
         readonly SceneData data;
         internal Scene(SceneData data) { this.data = data; }
         public string name => data?.name ?? "";
-        public bool isLoaded => data != null;
-        public GameObject[] GetRootGameObjects() => data?.roots.ToArray() ?? new GameObject[0];
     }
 
     public static class SceneManager

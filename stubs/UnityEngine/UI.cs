@@ -59,7 +59,6 @@ namespace UnityEngine.UI
     public class Image : Graphic
     {
         public Sprite sprite;
-        public float fillAmount = 1f;
     }
 
     public class Selectable : MonoBehaviour
@@ -142,13 +141,11 @@ namespace UnityEngine.UI
             set { if (selected != value) { selected = value; onValueChanged.Invoke(value); } }
         }
         public void AddOptions(List<string> texts) => options.AddRange(texts.Select(t => new OptionData(t)));
-        public void ClearOptions() => options.Clear();
     }
 
     public class ScrollRect : MonoBehaviour
     {
         public RectTransform content;
-        public float verticalNormalizedPosition = 1f;
     }
 
     public class Scrollbar : Selectable
