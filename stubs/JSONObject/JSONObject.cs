@@ -155,9 +155,7 @@ public class JSONObject
     }
     public void AddField(string name, string value) => AddField(name, Str(value));
     public void AddField(string name, int value) => AddField(name, Num(value.ToString(CultureInfo.InvariantCulture)));
-    public void AddField(string name, long value) => AddField(name, Num(value.ToString(CultureInfo.InvariantCulture)));
     public void AddField(string name, float value) => AddField(name, Num(FloatText(value)));
-    public void AddField(string name, double value) => AddField(name, Num(NumberText(value)));
     public void AddField(string name, bool value) => AddField(name, Bool(value));
 
     /// <summary>The field's value (shared, not copied), or null when absent or not an object.</summary>
@@ -183,10 +181,6 @@ public class JSONObject
     }
     public void Add(string value) => Add(Str(value));
     public void Add(int value) => Add(Num(value.ToString(CultureInfo.InvariantCulture)));
-    public void Add(long value) => Add(Num(value.ToString(CultureInfo.InvariantCulture)));
-    public void Add(float value) => Add(Num(FloatText(value)));
-    public void Add(double value) => Add(Num(NumberText(value)));
-    public void Add(bool value) => Add(Bool(value));
 
     // ---- both ----
 
