@@ -12,6 +12,10 @@ public class LoginHendler : MonoBehaviour
     {
         Input_UserName.text = PlayerPrefs.GetString("username", "");
         Input_Password.text = PlayerPrefs.GetString("userpass", "");
+        if (SocketHandler.Inst._socketState == SocketState.Close)
+        {
+            Casino_Config.Inst.StartCoroutine(Casino_Config.Inst.CheckHTTPCall());
+        }
     }
 
     public void BTN_Login()

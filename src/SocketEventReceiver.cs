@@ -624,9 +624,7 @@ public class SocketEventReceiver : MonoBehaviour
                     }
                     else
                     {
-                        
-                        // With an empty list, Sorat only stops the loader and does not clear
-                        // earlier rows as the 3D history does.
+                        Sorat_GameInfo.Inst.Destroyee_junk();
                         PreeLoader.Inst.Stop_Loader();
                     }
                 }
@@ -648,7 +646,7 @@ public class SocketEventReceiver : MonoBehaviour
                     }
                     else
                     {
-                       
+                        Sorat_GameInfo.Inst.Destroyee_junk();
                         PreeLoader.Inst.Stop_Loader();
                     }
 

@@ -150,7 +150,7 @@ public class Sorat_GameInfo : MonoBehaviour
         }
         JunkTList.Clear();
     }
-    void Destroyee_junk()
+    public void Destroyee_junk()
     {
         // The event system is cleared before the rows are destroyed.
         Sorat_EventSystem.Inst.EVENT_SYSTEM_CLEAR();

@@ -370,9 +370,9 @@ public class Sorat_Manager : MonoBehaviour
             data.GetField("bet_config").GetField("max").GetField("in").ToString().Trim(Casino_Config.Inst.trim_char_arry)
             );
 
-        // A non-zero stake on rejoin means a bet for this round already exists, so Enter will not
-        // resend.
-        if (TotalPlay_Chips > 0)
+        // A bet amount above zero from the server means this player already bet in this round
+        // (in print mode the board is wiped and more tickets may be bought).
+        if (TotalPlay_Chips > 0 && !GS.Inst.Print_V)
         {
             BetPlaced = true;
         }

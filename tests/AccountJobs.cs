@@ -87,6 +87,9 @@ public class AccountJobs
             first.Run("wait 0.5");
             Assert.Equal("MULTIPLE LOGIN", Session.Value(first.Show("CommenMSG"), "MSG_Popup/Txt_Title"));
             Assert.DoesNotContain("(hidden)", first.Show("LoginHendler"));
+            first.Login("user03");
+            first.Expect("Current DATE");
+            second.Expect("event name-----OSR");
         }
     }
 

@@ -40,7 +40,10 @@ sealed class Server
         info.EnvironmentVariables["SEED_FILE"] = Path.Combine(Root, "tests", "seed.json");
         foreach (var (key, value) in settings) info.EnvironmentVariables[key] = value;
         process = Process.Start(info);
-        AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { process.Kill(); } catch (Exception) { } };
+        // The test host runs the tests in their own AppDomain: its unload, not ProcessExit, ends the run.
+        EventHandler kill = (s, e) => { try { process.Kill(); } catch (Exception) { } };
+        AppDomain.CurrentDomain.ProcessExit += kill;
+        AppDomain.CurrentDomain.DomainUnload += kill;
         for (int i = 0; i < 100; i++)
         {
             try { Get("chooseServer?det=android"); return; }

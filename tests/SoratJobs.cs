@@ -123,6 +123,19 @@ public class SoratBoardJobs
             Assert.Matches(@"3 SUN\s+10", printed);
             Assert.Contains("Total Point : 30", printed);
             Assert.Null(Sorat.Shown(s, "Kite/BetBox/Text"));
+
+            // Back into the same round, more tickets may be bought.
+            s.Run("call Sorat_Manager.CLOSE_GAME");
+            s.Expect("Current DATE");
+            s.Run("press HomeHendler.SoratBtn");
+            Assert.Contains("\"user_total_bet_amount\":30", s.ExpectData(Sorat.Info));
+            s.Run("wait 0.5");
+            since = DateTime.Now;
+            Sorat.Stake(s, 0, "Gariyo");
+            s.Run("key Return");
+            string bet = s.ExpectData(Sorat.Bet);
+            Assert.Contains("\"card_details\":{\"Gariyo\":1}", bet);
+            Assert.Matches(@"8 SPINNING TOP\s+1", Printer.WaitFor(Regex.Match(bet, "\"ticket_id\":\"(\\w+)\"").Groups[1].Value, since));
         }
     }
 }
@@ -264,9 +277,24 @@ public class SoratInfoJobs
             s.Run("call Sorat_GameInfo.CLICL_REPRINT");
             Assert.Contains("Sale Point : 10", Printer.WaitFor("Retailer Name : user34", since));
 
-            s.Run("call Sorat_GameInfo.CLICK_TO_CALANDER", "call CalendarDateItem[0].OnDateItemClick", "call Sorat_GameInfo.CLICL_VIEW");
-            DateTime now = DateTime.Now;
-            s.Expect("\"is_filter\":true,\"start_date\":\"" + now.ToString("d/M/yyyy") + "\",\"end_date\":\"1-" + now.Month + "-" + now.Year + "\"");
+            // Two days of last month hold no tickets: no rows are left listed, Refresh brings them back.
+            DateTime last = DateTime.Now.AddMonths(-1);
+            s.Run("call Sorat_GameInfo.CLICK_FROM_CALANDR", "call CalendarController.MonthPrev", "call CalendarDateItem[0].OnDateItemClick",
+                "call Sorat_GameInfo.CLICK_TO_CALANDER", "call CalendarDateItem[1].OnDateItemClick", "call Sorat_GameInfo.CLICL_VIEW");
+            s.Expect("\"is_filter\":true,\"start_date\":\"1-" + last.Month + "-" + last.Year + "\",\"end_date\":\"2-" + last.Month + "-" + last.Year + "\"");
+            s.ExpectData("LUCKY_SORAT_REPORT");
+            s.Run("wait 0.3");
+            Assert.DoesNotContain("PFB_GAME_REPORT(Clone)", s.Show("Sorat_GameInfo"));
+            s.Run("call Sorat_GameInfo.CLICK_GAME_HISTORY");
+            s.ExpectData("LUCKY_SORAT_GAME_HISTORY");
+            s.Run("call Sorat_GameInfo.CLICL_VIEW");
+            s.ExpectData("LUCKY_SORAT_GAME_HISTORY");
+            s.Run("wait 0.3");
+            Assert.DoesNotContain("PFB_GAME_HIST(Clone)", s.Show("Sorat_GameInfo"));
+            s.Run("call Sorat_GameInfo.CLICK_REFRESH");
+            s.ExpectData("LUCKY_SORAT_GAME_HISTORY");
+            s.Run("wait 0.3");
+            Assert.Contains("PFB_GAME_HIST(Clone)/TxtGame_ID: " + open, s.Show("Sorat_GameInfo"));
             s.Run("call Sorat_GameInfo.OPEN_GAME_TURNOVER_SCREEN");
             s.ExpectData("SINGLE_CHANCE_3D_ONE_GAME_TURNOVER");
             s.Run("wait 0.5");
