@@ -54,7 +54,7 @@ public class Casino_Config : MonoBehaviour
     {
         while (true)
         {
-            if (string.IsNullOrEmpty(connectionTyp) && !NetworkCheck.IsInternetConnection())
+            if (!NetworkCheck.IsInternetConnection())
             {
                 yield return new WaitForSecondsRealtime(0.1f);
                 continue;
@@ -98,6 +98,7 @@ public class Casino_Config : MonoBehaviour
 
                 if (isMaintenance)
                 {
+                    maintenanceBtn.onClick.RemoveAllListeners();
                     maintenanceBtn.onClick.AddListener(() => { Application.Quit(); });
                     float time = float.Parse(wwwDATA.GetField("Maintenance").GetField("dtdiff").ToString());
                     isUnderMaintence = true;
@@ -127,6 +128,7 @@ public class Casino_Config : MonoBehaviour
                     yield break;
                 }
             }
+            yield return new WaitForSecondsRealtime(1f);
         }
     }
 

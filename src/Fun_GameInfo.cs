@@ -353,13 +353,14 @@ public class Fun_GameInfo : MonoBehaviour
     {
         PreeLoader.Inst.Show();
         // Only the history tab reprints, using the data stored by SET_DetailsPAGE.
-        if (OpenedHistory)
+        if (OpenedHistory && RePrintData != null)
         {
             PBet rdata = JsonConvert.DeserializeObject<PBet>(RePrintData.ToString());
             SetListElements(rdata.card_details);
             string tId = rdata.ticket_id.ToString();
             PrintingManager.Instance.GetTicketDataForPrint(rdata.draw_datetime, betPosition,tId,tId.ToString());
         }
+        PreeLoader.Inst.Stop_Loader();
     }
 
     /// <summary>

@@ -318,7 +318,7 @@ public class Fun_Manager : MonoBehaviour
         GameID = data.GetField("game_id").ToString().Trim(Casino_Config.Inst.trim_char_arry);
 
         /// Winning Value
-        if (!Take && !PlayerPrefs.HasKey("lastWiningfun_Number"))
+        if (!Take || !PlayerPrefs.HasKey("lastWiningfun_Number"))
         {
             Win_Number = data.GetField("win_card").ToString().Trim(Casino_Config.Inst.trim_char_arry);
         }
@@ -426,20 +426,21 @@ public class Fun_Manager : MonoBehaviour
         {
             DISABLE_BUTTON_AFTER_10SEC(false);
             GameSpinTimer = int.Parse(data.GetField("timer").ToString().Trim(Casino_Config.Inst.trim_char_arry));
-            // The spinner is restarted here only when the spin timer has already run out (zero or
-            // below). Win_Number must then be numeric.
-            if (GameSpinTimer <= 0) Spinner.AutomaticStartSpinner(GameSpinTimer, int.Parse(Win_Number));
+            // The spinner is restarted here only while spin time is left. Win_Number must then be
+            // numeric.
+            if (GameSpinTimer > 0) Spinner.AutomaticStartSpinner(GameSpinTimer, int.Parse(Win_Number));
         }
         if (Take)
         {
             TakeAnimator.enabled = true;
             BTN_TAKE.interactable = true;
-            // Rebuilds the last bet from the two saved arrays. This assumes Last_BETBOX_LIST is
-            // empty here, because entry i is addressed by the same i used to add it.
+            // Rebuilds the last bet from the two saved arrays. Last_BETBOX_LIST is emptied first,
+            // because entry i is addressed by the same i used to add it.
             if (PlayerPrefs.HasKey("lastChipsfun_data"))
             {
                 JSONObject LastChipsArry_Object = new JSONObject(PlayerPrefs.GetString("lastChipsfun_data"));
                 JSONObject LastBetArry = new JSONObject(PlayerPrefs.GetString("lastBetfun_data"));
+                Last_BETBOX_LIST.Clear();
                 for (int i = 0; i < LastChipsArry_Object.Count; i++)
                 {
                     Last_BETBOX_LIST.Add(AllBox_LIST[int.Parse(LastChipsArry_Object[i].ToString())]);
@@ -464,6 +465,7 @@ public class Fun_Manager : MonoBehaviour
             {
                 JSONObject LastChipsArry_Object = new JSONObject(PlayerPrefs.GetString("lastChipsfun_data"));
                 JSONObject LastBetArry = new JSONObject(PlayerPrefs.GetString("lastBetfun_data"));
+                Last_BETBOX_LIST.Clear();
                 for (int i = 0; i < LastChipsArry_Object.Count; i++)
                 {
                     Last_BETBOX_LIST.Add(AllBox_LIST[int.Parse(LastChipsArry_Object[i].ToString())]);
@@ -779,9 +781,9 @@ public class Fun_Manager : MonoBehaviour
         // replies.
         if (InputTicket_Text.text != "" && InputTicket_Text.text.Length > 3)
         {
-            PreeLoader.Inst.Show();
             if (GS.Inst.GetCurrentScene.Equals("FunTarget"))
             {
+                PreeLoader.Inst.Show();
                 SocketHandler.Inst.SendData(SocketEventManager.Inst.FUN_CLAIM_ONE(InputTicket_Text.text));
             }
         }
@@ -792,9 +794,9 @@ public class Fun_Manager : MonoBehaviour
         Lucky12_SoundManager.Inst.PlaySFX(0);
         // Local bets are cleared before the close request is sent.
         Fun_EventSystem.Inst.BET_SYSTEM_CLEAR();
-        PreeLoader.Inst.Show();
         if (GS.Inst.GetCurrentScene.Equals("FunTarget"))
         {
+            PreeLoader.Inst.Show();
             SocketHandler.Inst.SendData(SocketEventManager.Inst.FUN_CLOSE_GAME());
         }
     }

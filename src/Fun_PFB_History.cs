@@ -109,9 +109,9 @@ public class Fun_PFB_History : MonoBehaviour
         TxtGame_ID.text = data.GetField("ticket_id").ToString().Trim(Casino_Config.Inst.trim_char_arry);
         Txt_Played.text = data.GetField("total_bet_amount").ToString().Trim(Casino_Config.Inst.trim_char_arry);
         Txt_Won.text = data.GetField("total_win_amount").ToString().Trim(Casino_Config.Inst.trim_char_arry);
-        // Both values are parsed in the current culture. For example, played 100 and won 40 show
-        // 60.
-        Txt_End.text = (double.Parse(Txt_Played.text) - double.Parse(Txt_Won.text)).ToString();
+        // Both values are parsed as the server writes them, with a dot. For example, played 100
+        // and won 40 show 60.
+        Txt_End.text = (double.Parse(Txt_Played.text, CultureInfo.InvariantCulture) - double.Parse(Txt_Won.text, CultureInfo.InvariantCulture)).ToString();
         int _status = int.Parse(data.GetField("status").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         Txt_Results.text = data.GetField("result_card").ToString().Trim(Casino_Config.Inst.trim_char_arry);
         Txt_Drow_TIme.text = SetTimeFormet(data.GetField("draw_time").ToString().Trim(Casino_Config.Inst.trim_char_arry));

@@ -31,7 +31,9 @@ public class Fun_PrintManager : MonoBehaviour
         // The draw time comes from the on-screen label at print time, not from the JSON.
         GS.Inst.PrintDrawTime = Fun_Manager.Inst.Txt_DROW_TIME.text;
         // Both arrays must be at least as long as the card_details key list. Otherwise this throws
-        // and nothing prints.
+        // and nothing prints. Slots of an earlier ticket are cleared first.
+        for (int i = 0; i < betsPositionsKeys.Length; i++)
+            betsPositionsKeys[i] = betsPositionsBets[i] = "";
         for (int i = 0; i < data.GetField("card_details").keys.Count; i++)
         {
             string pos = data.GetField("card_details").keys[i];
@@ -97,8 +99,7 @@ public class Fun_PrintManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Any failure while building or printing is only logged, so the caller gets no signal that the
-    /// ticket did not print.
+    /// Any failure while building or printing is logged and shown in the message popup.
     /// </summary>
     public void CreateFile(string header, string header2, string data, string footer, string tickID, PrintType pType)
     {
@@ -151,6 +152,7 @@ public class Fun_PrintManager : MonoBehaviour
         catch (Exception e)
         {
             Debug.Log(e.Message);
+            CommenMSG.Inst.MSG("PRINT ERROR", e.Message);
         }
     }
 
@@ -180,6 +182,7 @@ public class Fun_PrintManager : MonoBehaviour
                 break;
             }
             yPos = topMargin + (count * printFont.GetHeight(ev.Graphics));
+            printFont.Dispose();
             // The first line is the bold 12 pt header. Counting it twice leaves an empty line slot
             // below it.
             if (count == 0)
@@ -193,12 +196,14 @@ public class Fun_PrintManager : MonoBehaviour
             }
 
             ev.Graphics.DrawString(line, printFont, System.Drawing.Brushes.Black, leftMargin, yPos, new System.Drawing.StringFormat());
+            printFont.Dispose();
             printFont = new System.Drawing.Font("Arial", 8);
             count++;
         }
         // yPos is recomputed with the 8 pt height, so the barcode sits 5 units below the next free
         // line.
         yPos = topMargin + (count * printFont.GetHeight(ev.Graphics));
+        printFont.Dispose();
 
         // A non-null line means the loop stopped at the page limit with text left, so another page
         // is requested.
@@ -214,10 +219,12 @@ public class Fun_PrintManager : MonoBehaviour
         PrintType mode = PT;
         switch (mode)
         {
-            // Only bet and reprint tickets carry a barcode.
+            // Only bet and reprint tickets carry a barcode, on their last page.
             case PrintType.BETSAVED:
             case PrintType.REPRINT:
-                ev.Graphics.DrawImage(System.Drawing.Image.FromStream(barcodeReader.BaseStream), 10, yPos + 5);
+                if (line == null)
+                    using (System.Drawing.Image barcode = System.Drawing.Image.FromStream(barcodeReader.BaseStream))
+                        ev.Graphics.DrawImage(barcode, 10, yPos + 5);
                 break;
         }
     }

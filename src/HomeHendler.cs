@@ -140,9 +140,9 @@ public class HomeHendler : MonoBehaviour
 
     public void Btn_ChangePassword()
     {
-        // The old password is only checked for length here (at least four characters); the request
-        // carries just the new password.
-        if (Input_OldPass.text != "" && Input_OldPass.text.Length > 3)
+        // The old password must be the one this session logged in with; the request carries just
+        // the new password.
+        if (Input_OldPass.text != "" && Input_OldPass.text.Length > 3 && Input_OldPass.text == GS.Inst._userData.UPASS)
         {
             if (Input_NewPass.text != "" && Input_ConfPass.text != "")
             {

@@ -277,7 +277,7 @@ public class JSPrinterManager : MonoBehaviour
 
     /// <summary>
     /// pd_PrintPage reads PT, streamDataReader and barcodeReader from fields, so all three must be
-    /// set before Print. Any exception is logged and swallowed, so callers get no failure signal.
+    /// set before Print. A failure is logged and shown in the message popup.
     /// </summary>
     public void CreateFile(string header, string header2, string data, string footer, string tickID, PrintType pType)
     {
@@ -329,6 +329,7 @@ public class JSPrinterManager : MonoBehaviour
         catch (System.Exception e)
         {
             UnityEngine.Debug.Log(e.Message);
+            CommenMSG.Inst.MSG("PRINT ERROR", e.Message);
         }
     }
 
@@ -366,6 +367,7 @@ public class JSPrinterManager : MonoBehaviour
                 yPos = topMargin + (count) *
                     printFont.GetHeight(ev.Graphics);
 
+                printFont.Dispose();
                 // The extra increment here skips a row, so the line after the bold title lands on
                 // row 2 rather than row 1.
                 if (count == 0)
@@ -380,6 +382,7 @@ public class JSPrinterManager : MonoBehaviour
 
                 ev.Graphics.DrawString(line, printFont, Brushes.Black,
                 leftMargin, yPos, new StringFormat());
+                printFont.Dispose();
                 printFont = new System.Drawing.Font("Arial", 8);
                 count++;
             }
@@ -387,6 +390,7 @@ public class JSPrinterManager : MonoBehaviour
 
         yPos = topMargin + (count) *
             printFont.GetHeight(ev.Graphics);
+        printFont.Dispose();
 
         // A non-null line means the page limit stopped the loop. The next page continues from the
         // same reader.
@@ -400,9 +404,11 @@ public class JSPrinterManager : MonoBehaviour
             case PrintType.BETSAVED:
             case PrintType.REPRINT:
                 {
-                    // Drawn at x=10, five units below the last text row, and only for ticket
-                    // prints.
-                    ev.Graphics.DrawImage(Image.FromStream(barcodeReader.BaseStream), 10, yPos + 5);
+                    // Drawn at x=10, five units below the last text row, only for ticket prints
+                    // and only on the last page.
+                    if (line == null)
+                        using (Image barcode = Image.FromStream(barcodeReader.BaseStream))
+                            ev.Graphics.DrawImage(barcode, 10, yPos + 5);
                 }
                 break;
         }

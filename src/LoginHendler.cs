@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The login screen: user name and password, filled from the last login.
+/// The login screen: user name and password, the user name filled from the last login.
 /// </summary>
 public class LoginHendler : MonoBehaviour
 {
@@ -11,7 +11,6 @@ public class LoginHendler : MonoBehaviour
     void Start()
     {
         Input_UserName.text = PlayerPrefs.GetString("username", "");
-        Input_Password.text = PlayerPrefs.GetString("userpass", "");
         if (SocketHandler.Inst._socketState == SocketState.Close)
         {
             Casino_Config.Inst.StartCoroutine(Casino_Config.Inst.CheckHTTPCall());

@@ -92,10 +92,10 @@ public class SocketEventReceiver : MonoBehaviour
                         {
                             // DeleteAll wipes every stored preference when a different user logs
                             // in. That includes the reprint record, and Last_Login_User is not
-                            // written back on this path. Only the credentials are written back.
+                            // written back on this path. Only the user name is written back.
                             PlayerPrefs.DeleteAll();
                             PlayerPrefs.SetString("username", GS.Inst._userData.UID);
-                            PlayerPrefs.SetString("userpass", GS.Inst._userData.UPASS);
+                            PlayerPrefs.DeleteKey("userpass");
                         }
 
                     }
@@ -103,7 +103,7 @@ public class SocketEventReceiver : MonoBehaviour
                     {
                         PlayerPrefs.SetString("Last_Login_User", GS.Inst._userData.Name);
                         PlayerPrefs.SetString("username", GS.Inst._userData.UID);
-                        PlayerPrefs.SetString("userpass", GS.Inst._userData.UPASS);
+                        PlayerPrefs.DeleteKey("userpass");
                     }
 
                     if (GS.Inst.Rejoin == true)
@@ -148,6 +148,7 @@ public class SocketEventReceiver : MonoBehaviour
 
             case "ResetPassword":
 
+                GS.Inst._userData.UPASS = HomeHendler.Inst.Input_NewPass.text;
                 HomeHendler.Inst.Close_Changepass_SC();
                 PreeLoader.Inst.Stop_Loader();
                 CommenMSG.Inst.MSG("PASSWORD RESET", eventData.GetField("message").ToString().Trim(Casino_Config.Inst.trim_char_arry));
@@ -316,12 +317,12 @@ public class SocketEventReceiver : MonoBehaviour
 
                 break;
 
-            // Expects the game scene to be loaded, since YantraGM.Instance is not null-checked
-            // here.
+            // While the game scene is still loading, YantraGM's Start applies the stored join.
             case "SINGLE_CHANCE_3D_ONE_GAME_TIMER_START":
                 join = JsonConvert.DeserializeObject<GameInfo>(eventData.ToString());
 
-                YantraGM.Instance.SetNewGameData();
+                if (YantraGM.Instance != null)
+                    YantraGM.Instance.SetNewGameData();
                 break;
 
             case "SINGLE_CHANCE_3D_ONE_PLACE_BET":
@@ -479,19 +480,18 @@ public class SocketEventReceiver : MonoBehaviour
                 }
 
                 claimPrint rClaim = JsonConvert.DeserializeObject<claimPrint>(eventData.ToString());
-                // The amount is divided by 100 before it is shown. int.Parse works on the float's
-                // text, so the quotient must be a whole number: 5000 gives "50", but 5050 gives
-                // "50.5", which cannot be parsed.
-                CommenMSG.Inst.MSG("TICKET CLAIM", "Silver Coin " + int.Parse((rClaim.total_win_amount/100).ToString()).ToString() + ".");
+                // The amount is divided by 100 and shown as whole coins: 5000 and 5050 both give
+                // "50".
+                CommenMSG.Inst.MSG("TICKET CLAIM", "Silver Coin " + ((int)(rClaim.total_win_amount / 100)).ToString() + ".");
                 // result_card comes as either "a-b" or a single number. For a single number, 100
                 // and false are passed in place of the second number and the flag.
                 if (rClaim.result_card.Contains("-"))
                 {
                     string[] numbers = rClaim.result_card.Split('-');
 
-                    PrintingManager.Instance.GenerateClaimForPrint(rClaim.ticket_id.ToString(), rClaim.createdAt.ToString(), rClaim.draw_time.ToString(), int.Parse(numbers[0]), int.Parse(numbers[1]), int.Parse((rClaim.total_win_amount / 100).ToString()).ToString(), true);
+                    PrintingManager.Instance.GenerateClaimForPrint(rClaim.ticket_id.ToString(), rClaim.createdAt.ToString(), rClaim.draw_time.ToString(), int.Parse(numbers[0]), int.Parse(numbers[1]), ((int)(rClaim.total_win_amount / 100)).ToString(), true);
                 }else
-                    PrintingManager.Instance.GenerateClaimForPrint(rClaim.ticket_id.ToString(), rClaim.createdAt.ToString(), rClaim.draw_time.ToString(), int.Parse(rClaim.result_card), 100, int.Parse((rClaim.total_win_amount / 100).ToString()).ToString(), false);
+                    PrintingManager.Instance.GenerateClaimForPrint(rClaim.ticket_id.ToString(), rClaim.createdAt.ToString(), rClaim.draw_time.ToString(), int.Parse(rClaim.result_card), 100, ((int)(rClaim.total_win_amount / 100)).ToString(), false);
                 // History is refreshed only while the Fun info panel is fully open (scale x of at
                 // least 1).
                 if (Fun_GameInfo.Inst.transform.localScale.x >= 1.0f)
@@ -810,7 +810,7 @@ public class claimPrint
 {
     public string ticket_id;
     /// <summary>
-    /// A float, so it goes through the float-to-text-to-int path when displayed.
+    /// A float; shown as whole coins of 100.
     /// </summary>
     public float total_win_amount;
     public string result_card;

@@ -142,7 +142,8 @@ public class Sorat_0_To_9_NumberHendler : MonoBehaviour {
 
     /// <summary>
     /// c2 equals the current bet, so the bet doubles: 40 becomes 80, the balance drops by 40 and
-    /// chips in play rise by 40. Nothing happens when no bet is placed.
+    /// chips in play rise by 40. Nothing happens when no bet is placed or the double is over the
+    /// bet limit.
     /// </summary>
     public void IM_DOUBLE()
     {
@@ -151,7 +152,7 @@ public class Sorat_0_To_9_NumberHendler : MonoBehaviour {
         {
             c2 = int.Parse(Txt_MyBet.text);
         }
-        if (Txt_MyBet.text != "" && float.Parse(Sorat_Manager.Inst.TxtTotalBalance.text) >= Sorat_Manager.Inst.Selected_Bet_Amount && float.Parse(Sorat_Manager.Inst.TxtTotalBalance.text) >= c2)
+        if (Txt_MyBet.text != "" && float.Parse(Sorat_Manager.Inst.TxtTotalBalance.text) >= Sorat_Manager.Inst.Selected_Bet_Amount && float.Parse(Sorat_Manager.Inst.TxtTotalBalance.text) >= c2 && c2 + c2 <= Sorat_Manager.Inst.Min_OUT)
         {
             int c1 = int.Parse(Txt_MyBet.text);
             Debug.Log("C1 :" + c1);

@@ -271,15 +271,17 @@ public class Sorat_GameInfo : MonoBehaviour
         Lucky12_SoundManager.Inst.PlaySFX(0);
         PreeLoader.Inst.Show();
         // On the report tab this prints the first report row. On the history tab it prints the
-        // data last passed to SET_DetailsPAGE, which is null until that has run.
+        // data last passed to SET_DetailsPAGE. Nothing prints before a row has been shown.
         if (!OpenedHistory)
         {
-            Sorat_Printing_Manager.Instance.GenerateFileForPrint_REPORT(RePrint_ReportData);
+            if (RePrint_ReportData != null)
+                Sorat_Printing_Manager.Instance.GenerateFileForPrint_REPORT(RePrint_ReportData);
         }
-        else
+        else if (RePrintData != null)
         {
             Sorat_Printing_Manager.Instance.GetTicketDataForPrint(RePrintData);
         }
+        PreeLoader.Inst.Stop_Loader();
     }
     public void CLICK_ALL_CLAIM()
     {

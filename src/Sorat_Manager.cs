@@ -349,8 +349,8 @@ public class Sorat_Manager : MonoBehaviour
         string _gameState = data.GetField("game_state").ToString().Trim(Casino_Config.Inst.trim_char_arry);
         GameID = data.GetField("game_id").ToString().Trim(Casino_Config.Inst.trim_char_arry);
 
-        // The server's win_card is used only when no winning number has been stored locally.
-        if (Take == false && !PlayerPrefs.HasKey("lastWiningSR_Number"))
+        // The server's win_card is used unless a win waits to be taken and a number was stored.
+        if (Take == false || !PlayerPrefs.HasKey("lastWiningSR_Number"))
         {
             Win_Number = data.GetField("win_card").ToString().Trim(Casino_Config.Inst.trim_char_arry);
         }
@@ -426,7 +426,8 @@ public class Sorat_Manager : MonoBehaviour
                 JSONObject lastChips = new JSONObject(PlayerPrefs.GetString("lastChipsSR_data"));
                 JSONObject lastBets = new JSONObject(PlayerPrefs.GetString("lastBetSR_data"));
                 // Entry i of lastChips indexes AllBox_LIST and lines up with entry i of lastBets.
-                // Indexing Last_BETBOX_LIST[i] assumes the list was empty before this loop.
+                // Last_BETBOX_LIST is emptied first, so entry i is the one added for i.
+                Last_BETBOX_LIST.Clear();
                 for (int i = 0; i < lastChips.Count; i++)
                 {
                     Last_BETBOX_LIST.Add(AllBox_LIST[int.Parse(lastChips[i].ToString())]);
@@ -449,6 +450,7 @@ public class Sorat_Manager : MonoBehaviour
             {
                 JSONObject lastChips = new JSONObject(PlayerPrefs.GetString("lastChipsSR_data"));
                 JSONObject lastBets = new JSONObject(PlayerPrefs.GetString("lastBetSR_data"));
+                Last_BETBOX_LIST.Clear();
                 for (int i = 0; i < lastChips.Count; i++)
                 {
                     Last_BETBOX_LIST.Add(AllBox_LIST[int.Parse(lastChips[i].ToString())]);

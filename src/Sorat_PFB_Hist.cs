@@ -70,7 +70,7 @@ public class Sorat_PFB_Hist : MonoBehaviour
         Txt_Won.text = data.GetField("total_win_amount").ToString().Trim(Casino_Config.Inst.trim_char_arry);
         // Played minus won, for example 100 played and 30 won shows 70. It goes negative when the
         // win exceeds the stake.
-        Txt_End.text = (double.Parse(Txt_Played.text) - double.Parse(Txt_Won.text)).ToString();
+        Txt_End.text = (double.Parse(Txt_Played.text, System.Globalization.CultureInfo.InvariantCulture) - double.Parse(Txt_Won.text, System.Globalization.CultureInfo.InvariantCulture)).ToString();
         int status = int.Parse(data.GetField("status").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         TxtResult.text = data.GetField("result_card").ToString().Trim(Casino_Config.Inst.trim_char_arry);
 

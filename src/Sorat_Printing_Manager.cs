@@ -263,6 +263,7 @@ public class Sorat_Printing_Manager : MonoBehaviour
             // WaitForExit blocks the Unity main thread until mspaint exits. A failure to start is
             // only logged.
             process.WaitForExit();
+            process.Dispose();
         }
         catch (Exception e)
         {
@@ -296,7 +297,8 @@ public class Sorat_Printing_Manager : MonoBehaviour
 
     /// <summary>
     /// Copies columns 50–204 of the first 50 rows. The source must be at least 205 wide and 50
-    /// tall, or GetPixels throws. WriteAllBytes overwrites any existing file.
+    /// tall, or GetPixels throws. WriteAllBytes overwrites any existing file. Both textures are
+    /// destroyed once the PNG is written.
     /// </summary>
     public static void SaveTextureAsPNG(Texture2D _texture, string _fullPath)
     {
@@ -310,6 +312,8 @@ public class Sorat_Printing_Manager : MonoBehaviour
         Debug.Log(t.width + " : " + t.height);
         byte[] _bytes = t.EncodeToPNG();
         File.WriteAllBytes(_fullPath, _bytes);
+        Destroy(t);
+        Destroy(_texture);
         Debug.Log(_bytes.Length / 1024 + "Kb was saved as: " + _fullPath);
         Debug.Log("BRESPONSE RECIEVED 1");
     }

@@ -389,7 +389,7 @@ public partial class YantraGM : MonoBehaviour
                 Fun_GameInfo.Inst.CLICL_SINGLE_CLAIM();
                 return;
             }
-            if (TotalBetAmount > 0)
+            if (TotalBetAmount > 0 && OkBet.interactable)
             {
                 StartCoroutine(BetNumberCounter());
                 return;
@@ -437,8 +437,9 @@ public partial class YantraGM : MonoBehaviour
         }
         if (Input.GetKeyDown(KeyCode.F5))
         {
-            // F5 needs BetAddInTable, while Enter only needs TotalBetAmount above zero.
-            if (BetAddInTable)
+            // F5 needs BetAddInTable, while Enter only needs TotalBetAmount above zero. Both need
+            // OK unlocked.
+            if (BetAddInTable && OkBet.interactable)
                 OKBetButton();
         }
  
@@ -928,6 +929,7 @@ public partial class YantraGM : MonoBehaviour
         {
             StopCoroutine(timerSlotCoroutine);
         }
+        TimerSlotControl = false;
         timerSlotCoroutine = StartCoroutine(SlotTimer(slotTime, timemessage));
     }
 

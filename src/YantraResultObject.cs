@@ -105,7 +105,7 @@ public partial class YantraResultObject : MonoBehaviour
         else if (GlobalData.strCurrLanguage == "Gujarati")
         {
             if (YantraGM.Instance.isNewUiYantra)
-                fontChangeWithMaterial(ref NameTxt, ref fontMarathi, 30, false, 0f);
+                fontChangeWithMaterial(ref NameTxt, ref fontGujarati, 30, false, 0f);
             else
                 fontChangeWithMaterial(ref NameTxt, ref fontGujarati, 5, false, 0f);
         }

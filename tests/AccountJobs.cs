@@ -25,6 +25,17 @@ public class AccountJobs
     }
 
     [Fact]
+    public void J1_ServerDown_AsksAgainOnceASecond()
+    {
+        using (var s = new Session(settings: ("CASINO_BASE_URL", "http://127.0.0.1:1/")))
+        {
+            s.Expect("bas url_____");
+            System.Threading.Thread.Sleep(3000);
+            Assert.InRange(s.Count("bas url_____"), 1, 4);
+        }
+    }
+
+    [Fact]
     public void J1_OtherServerVersion_ShowsTheUpdatePopupAndDoesNotConnect()
     {
         using (var s = new Session(appVersion: "0.9"))
@@ -47,6 +58,7 @@ public class AccountJobs
             s.Run("quit");
             s.Expect("player: quit");
             Assert.Contains("\"username\":\"user01\"", File.ReadAllText(s.PrefsFile));
+            Assert.DoesNotContain("userpass", File.ReadAllText(s.PrefsFile));
         }
     }
 
@@ -163,13 +175,18 @@ public class AccountJobs
             s.Run("type HomeHendler.Input_NewPass 5678",
                 "type HomeHendler.Input_ConfPass 5679", "call HomeHendler.Btn_ChangePassword", "wait 0.4");
             Assert.Equal("New password and confirm password not match.!", Session.Value(s.Show("CommenMSG"), "MSG_Popup/Txt_Message"));
-            s.Run("type HomeHendler.Input_ConfPass 5678", "call HomeHendler.Btn_ChangePassword");
+            s.Run("type HomeHendler.Input_ConfPass 5678", "type HomeHendler.Input_OldPass 4321", "call HomeHendler.Btn_ChangePassword", "wait 0.4");
+            Assert.Equal("Please enter your current password.!", Session.Value(s.Show("CommenMSG"), "MSG_Popup/Txt_Message"));
+            s.Run("type HomeHendler.Input_OldPass 1234", "call HomeHendler.Btn_ChangePassword");
             s.Expect("event name-----ResetPassword");
             s.Run("wait 0.5");
             Assert.Equal("PASSWORD RESET", Session.Value(s.Show("CommenMSG"), "MSG_Popup/Txt_Title"));
             Assert.Contains("(hidden)", s.Show("HomeHendler.PassScreen"));
+            s.Run("call HomeHendler.Open_ChangePass_SC", "type HomeHendler.Input_OldPass 5678", "type HomeHendler.Input_NewPass 8765",
+                "type HomeHendler.Input_ConfPass 8765", "call HomeHendler.Btn_ChangePassword");
+            s.Expect("event name-----ResetPassword");
         }
-        using (var again = Session.LoggedIn("user07", "5678"))
+        using (var again = Session.LoggedIn("user07", "8765"))
             Assert.Equal("user07", Session.Value(again.Show("HomeHendler"), "TxtUserName"));
     }
 

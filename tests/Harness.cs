@@ -142,6 +142,12 @@ sealed class Session : IDisposable
         return Expect(l => true, "data of " + eventName, 5);
     }
 
+    /// <summary>How many output lines after the last one found hold text.</summary>
+    public int Count(string text)
+    {
+        lock (lines) return lines.Skip(cursor).Count(l => l.Contains(text));
+    }
+
     /// <summary>True when no output line after the last one found holds text.</summary>
     public bool Absent(string text)
     {

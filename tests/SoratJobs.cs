@@ -94,6 +94,7 @@ public class SoratBoardJobs
             Assert.Equal("10000", Sorat.Shown(s, "TxtTotalBalance"));
 
             Sorat.Stake(s, 5, "Ball", "Ball", "Ball", "Ball", "Ball", "Ball", "Ball", "Ball", "Ball", "Ball", "Ball");
+            s.Run("call Sorat_Manager.CLICK_DOUBLE");
             board = s.Show("Sorat_Manager");
             Assert.Equal("5000", Session.Value(board, "Ball/BetBox/Text"));
             Assert.Equal("Bet Limit 5000 !", Session.Value(board, "TxtAdminText"));

@@ -9,9 +9,9 @@ static class Yantra
     public const string Info = "SINGLE_CHANCE_3D_ONE_GAME_INFO", Bet = "SINGLE_CHANCE_3D_ONE_PLACE_BET",
         Spin = "SINGLE_CHANCE_3D_ONE_START_SPIN", NewRound = "SINGLE_CHANCE_3D_ONE_GAME_TIMER_START", Claim = "SINGLE_CHANCE_3D_ONE_CLAIM";
 
-    public static Session Enter(string user)
+    public static Session Enter(string user, params (string, string)[] settings)
     {
-        Session s = Session.LoggedIn(user);
+        Session s = Session.LoggedIn(user, "1234", settings);
         s.Run("press HomeHendler.KaliyaBtn");
         s.ExpectData(Info);
         s.Run("wait 0.5");
@@ -109,6 +109,19 @@ public class YantraBoardJobs
             DateTime reprint = DateTime.Now;
             s.Run("wait 1", "key F4");
             Assert.Contains("Planet", Printer.WaitFor(ticket, reprint.AddSeconds(1)));
+        }
+    }
+
+    [Fact]
+    public void J15_NoPrinter_ShowsThePrintError()
+    {
+        using (Session s = Yantra.Enter("user09", ("CUPS_SERVER", "/nonexistent")))
+        {
+            Yantra.PlaceBet(s, 2, 1);
+            s.Run("wait 0.5");
+            string msg = s.Show("CommenMSG");
+            Assert.Equal("PRINT ERROR", Session.Value(msg, "MSG_Popup/Txt_Title"));
+            Assert.Equal("No printers are installed.", Session.Value(msg, "MSG_Popup/Txt_Message"));
         }
     }
 
@@ -266,7 +279,11 @@ public class YantraInfoJobs
     {
         using (Session s = Yantra.Enter("user21"))
         {
-            s.Run("call Fun_GameInfo.OPEN_INFO_SCREEN", "call Fun_GameInfo.CLICK_FROM_CALANDR", "call CalendarDateItem[0].OnDateItemClick", "call Fun_GameInfo.CLICL_VIEW");
+            s.Run("call Fun_GameInfo.OPEN_INFO_SCREEN");
+            s.ExpectData("SINGLE_CHANCE_3D_ONE_GAME_HISTORY");
+            s.Run("call Fun_GameInfo.CLICL_REPRINT", "wait 0.2");
+            Assert.Null(Session.Value(s.Show("PreeLoader"), "Loader"));
+            s.Run("call Fun_GameInfo.CLICK_FROM_CALANDR", "call CalendarDateItem[0].OnDateItemClick", "call Fun_GameInfo.CLICL_VIEW");
             DateTime now = DateTime.Now;
             s.Expect("\"is_filter\":true,\"start_date\":\"1/" + now.Month + "/" + now.Year + "\",\"end_date\":\"" + now.ToString("d/M/yyyy") + "\"");
             Assert.Equal("1-" + now.Month + "-" + now.Year, Session.Value(s.Show("Fun_GameInfo"), "TxtFrom_CAL"));
@@ -371,6 +388,8 @@ public class YantraRules
             Assert.Equal("4", Session.Value(board, "Board/Sudarshan/BetPosition"));
             Assert.Equal("", Session.Value(board, "Board/Love/BetPosition"));
             Assert.Equal("9956", Session.Value(board, "CraditAmountText"));
+            s.Run("key Return", "key F5", "show CommenMSG");
+            Assert.Equal("[CommenMSG]", s.Expect(l => l == "[CommenMSG]" || l.StartsWith("SEND ::{\"en\":\"" + Yantra.Bet), "the bet or the popup", 20));
         }
     }
 }

@@ -117,6 +117,7 @@ namespace UnityEngine
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) => Values.TryGetValue(key, out object v) ? Convert.ToString(v) : defaultValue;
         public static void SetString(string key, string value) { Values[key] = value; Save(); }
+        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
         public static void DeleteAll() { Values.Clear(); Save(); }
         public static void Save() { if (file != null) File.WriteAllText(file, JsonConvert.SerializeObject(Values)); }
     }
