@@ -95,7 +95,6 @@ public class SocketEventReceiver : MonoBehaviour
                             // written back on this path. Only the user name is written back.
                             PlayerPrefs.DeleteAll();
                             PlayerPrefs.SetString("username", GS.Inst._userData.UID);
-                            PlayerPrefs.DeleteKey("userpass");
                         }
 
                     }
