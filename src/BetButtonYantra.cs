@@ -62,15 +62,15 @@ public class BetButtonYantra : MonoBehaviour
         }
 
         // A count of 0 is treated as an empty field.
-        if (BetPosition.text != "" && float.Parse(BetPosition.text.ToString()) == 0)
+        if (BetPosition.text != "" && float.Parse(BetPosition.text) == 0)
         {
             BetPosition.text = "";
         }
-        else if (BetPosition.text != "" && (Amount <= int.Parse(BetPosition.text.ToString()) * 11))
+        else if (BetPosition.text != "" && (Amount <= int.Parse(BetPosition.text) * 11))
         {
             // Raising the bet charges only the difference. For example, Amount 33 and a new count
             // of 5 charge 55 - 33 = 22.
-            var amount = (int.Parse(BetPosition.text.ToString()) * 11) - Amount;
+            var amount = (int.Parse(BetPosition.text) * 11) - Amount;
             // With too few chips, the text goes back to the previous count and nothing is charged.
             if (amount > GS.Inst._userData.TotalChips)
             {
@@ -82,21 +82,21 @@ public class BetButtonYantra : MonoBehaviour
 
             GS.Inst._userData.TotalChips = GS.Inst._userData.TotalChips - amount;
             YantraGM.Instance.SetCraditText(GS.Inst._userData.TotalChips.ToString());
-            if ((int.Parse(BetPosition.text.ToString()) * 11) > 0)
+            if ((int.Parse(BetPosition.text) * 11) > 0)
             {
                 YantraGM.Instance.BetAddInTable = true;
                 YantraGM.Instance.TotalBetAmount = YantraGM.Instance.TotalBetAmount + amount;
                 YantraGM.Instance.TextUpdate();
-                Amount = int.Parse(BetPosition.text.ToString()) * 11;
+                Amount = int.Parse(BetPosition.text) * 11;
             }
         }
         else
         {
             // Lowering the bet refunds the difference, so 55 down to a count of 3 returns 22. An
             // emptied field refunds all of Amount.
-            if (BetPosition.text != "" && (int.Parse(BetPosition.text.ToString()) * 11) > 0)
+            if (BetPosition.text != "" && (int.Parse(BetPosition.text) * 11) > 0)
             {
-                var amount = Amount - (int.Parse(BetPosition.text.ToString()) * 11);
+                var amount = Amount - (int.Parse(BetPosition.text) * 11);
                 Amount -= amount;
                 GS.Inst._userData.TotalChips = GS.Inst._userData.TotalChips + amount;
                 YantraGM.Instance.SetCraditText(GS.Inst._userData.TotalChips.ToString());

@@ -106,7 +106,7 @@ public class Casino_Config : MonoBehaviour
                     maintenancePopup.transform.localScale = new Vector3(1f, 1f, 1f);
                     yield break;
                 }
-                else if (appVersion != Application.version.ToString())
+                else if (appVersion != Application.version)
                 {
                     versionUpDateTxt.text = wwwDATA.GetField("gameVersions").GetField("ver_msg").ToString().Trim(trim_char_arry);
                     string excUrl = wwwDATA.GetField("gameVersions").GetField("exe_url").ToString().Trim(trim_char_arry);
@@ -121,7 +121,7 @@ public class Casino_Config : MonoBehaviour
                     string HOST = wwwDATA.GetField("SOCKET_URL").GetField("host").ToString().Trim('"');
                     string PORT = wwwDATA.GetField("SOCKET_URL").GetField("port").ToString().Trim('"');
 
-                    BaseURL = (string)wwwDATA.GetField("config").GetField("BASE_URL").ToString().Trim('"');
+                    BaseURL = wwwDATA.GetField("config").GetField("BASE_URL").ToString().Trim('"');
                     SocketServerURL = "ws://" + HOST + ":" + PORT + "/socket.io/?EIO=4&transport=websocket";
                     Debug.Log("URL :" + SocketServerURL); 
                     SocketHandler.Inst.Create(); 

@@ -35,7 +35,7 @@ public class Fun_0To9_NumberHendler : MonoBehaviour
         if (BetBox.transform.localScale.x==0 && float.Parse(Fun_Manager.Inst.TxtTotalBalance.text) > 0 && float.Parse(Fun_Manager.Inst.TxtTotalBalance.text) >= Fun_Manager.Inst.Selected_Bet_Amount)
         {
             BetBox.transform.localScale = Vector3.one;
-            Txt_MyBet.text = Fun_Manager.Inst.Selected_Bet_Amount.ToString() + "";
+            Txt_MyBet.text = Fun_Manager.Inst.Selected_Bet_Amount.ToString();
 
             // While Play_Plus is false the play total is stale, so the first bet resets it to 0
             // before adding.
@@ -52,7 +52,7 @@ public class Fun_0To9_NumberHendler : MonoBehaviour
         }
         else if (float.Parse(Fun_Manager.Inst.TxtTotalBalance.text) > 0 && float.Parse(Fun_Manager.Inst.TxtTotalBalance.text) >= Fun_Manager.Inst.Selected_Bet_Amount && int.Parse(Txt_MyBet.text) + Fun_Manager.Inst.Selected_Bet_Amount <= 5000)
         {
-            Txt_MyBet.text = (int.Parse(Txt_MyBet.text) + Fun_Manager.Inst.Selected_Bet_Amount).ToString() + "";
+            Txt_MyBet.text = (int.Parse(Txt_MyBet.text) + Fun_Manager.Inst.Selected_Bet_Amount).ToString();
 
             if (Fun_Manager.Inst.Play_Plus == false)
             {
@@ -95,7 +95,7 @@ public class Fun_0To9_NumberHendler : MonoBehaviour
     {
         if (Txt_MyBet.text != "" && int.Parse(Txt_MyBet.text) > Fun_Manager.Inst.Selected_Bet_Amount)
         {
-            Txt_MyBet.text = (int.Parse(Txt_MyBet.text) - Fun_Manager.Inst.Selected_Bet_Amount).ToString() + "";
+            Txt_MyBet.text = (int.Parse(Txt_MyBet.text) - Fun_Manager.Inst.Selected_Bet_Amount).ToString();
 
             if (Fun_Manager.Inst.Play_Plus == false)
             {

@@ -357,8 +357,8 @@ public class Fun_GameInfo : MonoBehaviour
         {
             PBet rdata = JsonConvert.DeserializeObject<PBet>(RePrintData.ToString());
             SetListElements(rdata.card_details);
-            string tId = rdata.ticket_id.ToString();
-            PrintingManager.Instance.GetTicketDataForPrint(rdata.draw_datetime, betPosition,tId,tId.ToString());
+            string tId = rdata.ticket_id;
+            PrintingManager.Instance.GetTicketDataForPrint(rdata.draw_datetime, betPosition,tId,tId);
         }
         PreeLoader.Inst.Stop_Loader();
     }

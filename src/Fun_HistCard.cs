@@ -24,12 +24,12 @@ public class Fun_HistCard : MonoBehaviour
     public void OPEN_X_IMAGE(Sprite sprite_IMG)
     {
         // Hidden and shown by scale, so the child stays active.
-        transform.GetChild(1).transform.localScale = Vector3.one;
+        transform.GetChild(1).localScale = Vector3.one;
         MyXImage.sprite = sprite_IMG;
     }
 
     public void HIDE_X_IMAGE()
     {
-        transform.GetChild(1).transform.localScale = Vector3.zero;
+        transform.GetChild(1).localScale = Vector3.zero;
     }
 }

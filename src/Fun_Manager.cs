@@ -635,7 +635,7 @@ public class Fun_Manager : MonoBehaviour
     {
         // The box is looked up by its object name, so an object named WinValueBox must exist and
         // be active when this runs.
-        iTween.ScaleTo(GameObject.Find("WinValueBox").gameObject, iTween.Hash("x", 0.0f, "y", 0.0f, "z", 0f,
+        iTween.ScaleTo(GameObject.Find("WinValueBox"), iTween.Hash("x", 0.0f, "y", 0.0f, "z", 0f,
                         "time", 0.5f, "easetype", iTween.EaseType.easeOutExpo));
     }
 
@@ -739,7 +739,7 @@ public class Fun_Manager : MonoBehaviour
             CLEAR_FOR_NEW_ROUND();
             TakeAnimator.enabled = false;
             BTN_REPET.interactable = true;
-            BTN_TAKE.transform.gameObject.GetComponent<Image>().color = Color.white;
+            BTN_TAKE.GetComponent<Image>().color = Color.white;
             BTN_TAKE.transform.localScale = Vector3.one;
         }
     }

@@ -193,7 +193,7 @@ public class HomeHendler : MonoBehaviour
     {
         // GameObject.Find only finds an active object named "History", so the panel must still be
         // active when this runs.
-        GS.Inst.iTwin_Close(UnityEngine.GameObject.Find("History").gameObject, .3f);
+        GS.Inst.iTwin_Close(UnityEngine.GameObject.Find("History"), .3f);
         // Closing resets both date ranges to today.
         SET_DEFOULT_DATE();
     }
@@ -286,7 +286,7 @@ public class HomeHendler : MonoBehaviour
         // A missing key yields an empty string.
         if (GlobalData.langDictionary.ContainsKey(keyLang))
         {
-            return GlobalData.langDictionary[keyLang].ToString();
+            return GlobalData.langDictionary[keyLang];
         }
         else
         {

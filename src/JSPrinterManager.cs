@@ -291,7 +291,7 @@ public class JSPrinterManager : MonoBehaviour
             OnBarcode.Barcode.Linear oBarcode;
             oBarcode = new OnBarcode.Barcode.Linear();
             oBarcode.Type = BarcodeType.CODE128B;
-            oBarcode.Data = tickID.ToString();
+            oBarcode.Data = tickID;
             oBarcode.ShowText = true;
             oBarcode.N = 3f;
             oBarcode.UOM = UnitOfMeasure.PIXEL;

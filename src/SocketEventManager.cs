@@ -31,7 +31,7 @@ public class SocketEventManager : MonoBehaviour
         // The device identifier comes from Unity and is stable per device. The version comes from
         // the build's player settings.
         data.AddField("deviceid", SystemInfo.deviceUniqueIdentifier);
-        data.AddField("version",Application.version.ToString());
+        data.AddField("version",Application.version);
 
         _msg.AddField("data", data);
         return _msg;

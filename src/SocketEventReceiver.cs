@@ -160,9 +160,9 @@ public class SocketEventReceiver : MonoBehaviour
                 // Needs an active object named History. GameObject.Find does not return inactive
                 // objects. A scale x of zero or less marks the panel as closed, so it is tweened
                 // open before filling.
-                if (GameObject.Find("History").gameObject.transform.localScale.x <= 0)
+                if (GameObject.Find("History").transform.localScale.x <= 0)
                 {
-                    GS.Inst.iTwin_Open(GameObject.Find("History").gameObject);
+                    GS.Inst.iTwin_Open(GameObject.Find("History"));
                 }
 
                 HomeHendler.Inst.SET_HOME_HISTORY_DATA(eventData);
@@ -343,9 +343,9 @@ public class SocketEventReceiver : MonoBehaviour
                     // This must run before printing, because the print call reads betPosition,
                     // which is filled here from card_details.
                     SetListElements(placeBet.card_details);
-                    string ticketID = placeBet.ticket_id.ToString();
+                    string ticketID = placeBet.ticket_id;
                     
-                    PrintingManager.Instance.GetTicketDataForPrint(placeBet.draw_datetime, betPosition, ticketID, ticketID.ToString());
+                    PrintingManager.Instance.GetTicketDataForPrint(placeBet.draw_datetime, betPosition, ticketID, ticketID);
                     YantraGM.Instance.BetPlaceSuccessfully(ticketID);
                 }
 
@@ -488,9 +488,9 @@ public class SocketEventReceiver : MonoBehaviour
                 {
                     string[] numbers = rClaim.result_card.Split('-');
 
-                    PrintingManager.Instance.GenerateClaimForPrint(rClaim.ticket_id.ToString(), rClaim.createdAt.ToString(), rClaim.draw_time.ToString(), int.Parse(numbers[0]), int.Parse(numbers[1]), ((int)(rClaim.total_win_amount / 100)).ToString(), true);
+                    PrintingManager.Instance.GenerateClaimForPrint(rClaim.ticket_id, rClaim.createdAt.ToString(), rClaim.draw_time.ToString(), int.Parse(numbers[0]), int.Parse(numbers[1]), ((int)(rClaim.total_win_amount / 100)).ToString(), true);
                 }else
-                    PrintingManager.Instance.GenerateClaimForPrint(rClaim.ticket_id.ToString(), rClaim.createdAt.ToString(), rClaim.draw_time.ToString(), int.Parse(rClaim.result_card), 100, ((int)(rClaim.total_win_amount / 100)).ToString(), false);
+                    PrintingManager.Instance.GenerateClaimForPrint(rClaim.ticket_id, rClaim.createdAt.ToString(), rClaim.draw_time.ToString(), int.Parse(rClaim.result_card), 100, ((int)(rClaim.total_win_amount / 100)).ToString(), false);
                 // History is refreshed only while the Fun info panel is fully open (scale x of at
                 // least 1).
                 if (Fun_GameInfo.Inst.transform.localScale.x >= 1.0f)

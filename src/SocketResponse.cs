@@ -85,12 +85,12 @@ public class SocketResponse : MonoBehaviour
     /// </summary>
     void ClaimMoneyFuction()
     {
-        if (data.GetField("status").ToString() == 1.ToString())
+        if (data.GetField("status").ToString() == "1")
         {
             var balance = JsonConvert.DeserializeObject<ClaimMoneyClass>(data.ToString());
             float creditPoint = float.Parse(balance.user.creditPoint.ToString());
         }
-       else if (data.GetField("status").ToString() == 2.ToString())
+       else if (data.GetField("status").ToString() == "2")
         {
             Debug.Log(data.GetField("status").ToString());
             
@@ -99,12 +99,12 @@ public class SocketResponse : MonoBehaviour
             // from closing.
             Invoke("cloeseBTNP", 2.5f);
         }
-      else if(data.GetField("status").ToString() == 3.ToString())
+      else if(data.GetField("status").ToString() == "3")
         {
             Debug.Log(data.GetField("status").ToString());
             YantraGM.Instance.BarcodeErrorSet(1);
         }
-        else if(data.GetField("status").ToString() == 4.ToString())
+        else if(data.GetField("status").ToString() == "4")
         {
             Debug.Log(data.GetField("status").ToString());
             YantraGM.Instance.BarcodeErrorSet(0);
@@ -167,7 +167,7 @@ public class SocketResponse : MonoBehaviour
 
         placeBet = JsonConvert.DeserializeObject<PlaceBet>(data.ToString());
 
-        string barcode = ((placeBet.placeBetData.ticketId).ToString());
+        string barcode = placeBet.placeBetData.ticketId;
 
         // betPosition must be filled before printing, since the printer receives this list. It
         // needs at least 10 items.

@@ -74,7 +74,7 @@ public class Sorat_0_To_9_NumberHendler : MonoBehaviour {
         {
 
             // The box is already showing, so the stake is added to the bet that is there.
-            Txt_MyBet.text = (int.Parse(Txt_MyBet.text.ToString()) + Sorat_Manager.Inst.Selected_Bet_Amount).ToString();
+            Txt_MyBet.text = (int.Parse(Txt_MyBet.text) + Sorat_Manager.Inst.Selected_Bet_Amount).ToString();
             if (!Sorat_Manager.Inst.Play_Plus)
             {
                 Sorat_Manager.Inst.TxtPlayChips.text = "0";
@@ -93,8 +93,8 @@ public class Sorat_0_To_9_NumberHendler : MonoBehaviour {
         if (Txt_MyBet.text != "")
         {
             BetBox.transform.localScale = new Vector3(0f, 0f, 0f);
-            Sorat_Manager.Inst.TxtPlayChips.text = (int.Parse(Sorat_Manager.Inst.TxtPlayChips.text) - int.Parse(Txt_MyBet.text.ToString())).ToString();
-            Sorat_Manager.Inst.TxtTotalBalance.text = (float.Parse(Sorat_Manager.Inst.TxtTotalBalance.text) + int.Parse(Txt_MyBet.text.ToString())).ToString();
+            Sorat_Manager.Inst.TxtPlayChips.text = (int.Parse(Sorat_Manager.Inst.TxtPlayChips.text) - int.Parse(Txt_MyBet.text)).ToString();
+            Sorat_Manager.Inst.TxtTotalBalance.text = (float.Parse(Sorat_Manager.Inst.TxtTotalBalance.text) + int.Parse(Txt_MyBet.text)).ToString();
             Txt_MyBet.text = "";
             Sorat_Manager.Inst.Play_Plus = true;
         }
@@ -115,9 +115,9 @@ public class Sorat_0_To_9_NumberHendler : MonoBehaviour {
     public void ON_CLICK_RIGHT_MOUSE_BUTTON()
     {
 
-        if (Txt_MyBet.text != "" && int.Parse(Txt_MyBet.text.ToString()) > Sorat_Manager.Inst.Selected_Bet_Amount)
+        if (Txt_MyBet.text != "" && int.Parse(Txt_MyBet.text) > Sorat_Manager.Inst.Selected_Bet_Amount)
         {
-            Txt_MyBet.text = (int.Parse(Txt_MyBet.text.ToString()) - Sorat_Manager.Inst.Selected_Bet_Amount).ToString();
+            Txt_MyBet.text = (int.Parse(Txt_MyBet.text) - Sorat_Manager.Inst.Selected_Bet_Amount).ToString();
             if (!Sorat_Manager.Inst.Play_Plus)
             {
                 Sorat_Manager.Inst.TxtPlayChips.text = "0";
@@ -187,7 +187,7 @@ public class Sorat_0_To_9_NumberHendler : MonoBehaviour {
             BetBox.transform.localScale = new Vector3(1f, 1f, 1f);
             Txt_MyBet.text = "";
             Txt_MyBet.text = My_Last_BetValue;
-            Sorat_Manager.Inst.TxtPlayChips.text = ((int.Parse(Sorat_Manager.Inst.TxtPlayChips.text) + int.Parse(Txt_MyBet.text.ToString()))).ToString();
+            Sorat_Manager.Inst.TxtPlayChips.text = ((int.Parse(Sorat_Manager.Inst.TxtPlayChips.text) + int.Parse(Txt_MyBet.text))).ToString();
         }
     }
 
@@ -198,7 +198,7 @@ public class Sorat_0_To_9_NumberHendler : MonoBehaviour {
             BetBox.transform.localScale = new Vector3(1f, 1f, 1f);
             Txt_MyBet.text = "";
             Txt_MyBet.text = My_Last_BetValue;
-            Sorat_Manager.Inst.TxtPlayChips.text = ((int.Parse(Sorat_Manager.Inst.TxtPlayChips.text) + int.Parse(Txt_MyBet.text.ToString()))).ToString();
+            Sorat_Manager.Inst.TxtPlayChips.text = ((int.Parse(Sorat_Manager.Inst.TxtPlayChips.text) + int.Parse(Txt_MyBet.text))).ToString();
             Sorat_Manager.Inst.TxtTotalBalance.text = ((float.Parse(Sorat_Manager.Inst.TxtTotalBalance.text) - int.Parse(My_Last_BetValue))).ToString();
         }
     }

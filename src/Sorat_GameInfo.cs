@@ -310,7 +310,7 @@ public class Sorat_GameInfo : MonoBehaviour
     public void OPEN_FULL_DETAILS()
     {
         Lucky12_SoundManager.Inst.PlaySFX(0);
-        GS.Inst.iTwin_Open(FullDetailsBox.gameObject);
+        GS.Inst.iTwin_Open(FullDetailsBox);
     }
     public void SET_DetailsPAGE(string ticketid, string gameid, string totplayed, string result, string mainWon, JSONObject Data)
     {
@@ -327,7 +327,7 @@ public class Sorat_GameInfo : MonoBehaviour
     public void CLOSE_DETAILS_POP()
     {
         Lucky12_SoundManager.Inst.PlaySFX(0);
-        GS.Inst.iTwin_Close(FullDetailsBox.gameObject, 0.3f);
+        GS.Inst.iTwin_Close(FullDetailsBox, 0.3f);
 
     }
 }

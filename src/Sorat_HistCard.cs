@@ -25,11 +25,11 @@ public class Sorat_HistCard : MonoBehaviour
     }
     public void OPEN_X_IMAGE(Sprite sprite_IMG)
     {
-        transform.GetChild(0).transform.localScale = Vector3.one;
+        transform.GetChild(0).localScale = Vector3.one;
         MyXImage.sprite = sprite_IMG;
     }
     public void HIDE_X_IMAGE()
     {
-        transform.GetChild(0).transform.localScale = Vector3.zero;
+        transform.GetChild(0).localScale = Vector3.zero;
     }
 }

@@ -614,7 +614,7 @@ public class Sorat_Manager : MonoBehaviour
     {
         Txt_CenterSpin_Number.text = no;
         // GameObject.Find only sees active objects, so WinValueBox must be active when this runs.
-        iTween.ScaleTo(GameObject.Find("WinValueBox").gameObject, iTween.Hash("x", 1f, "y", 1f, "z", 1, "time", 0.5f, "easetype", iTween.EaseType.easeOutExpo));
+        iTween.ScaleTo(GameObject.Find("WinValueBox"), iTween.Hash("x", 1f, "y", 1f, "z", 1, "time", 0.5f, "easetype", iTween.EaseType.easeOutExpo));
 
         // X_Value must be an integer string. Its text also names the multiplier sprite, for
         // example "2" needs a sprite named "2", otherwise the image gets null.
@@ -631,7 +631,7 @@ public class Sorat_Manager : MonoBehaviour
 
     public void ClOSE_SPINED_VALUE()
     {
-        iTween.ScaleTo(GameObject.Find("WinValueBox").gameObject, iTween.Hash("x", 0f, "y", 0f, "z", 0f, "time", 0.5f, "easetype", iTween.EaseType.easeOutExpo));
+        iTween.ScaleTo(GameObject.Find("WinValueBox"), iTween.Hash("x", 0f, "y", 0f, "z", 0f, "time", 0.5f, "easetype", iTween.EaseType.easeOutExpo));
     }
 
     public void CLICK_DOUBLE()
@@ -641,7 +641,7 @@ public class Sorat_Manager : MonoBehaviour
         {
             // The check reads the displayed balance, so TxtTotalBalance must hold a parsable
             // number. The action runs only if the balance covers the selected chip.
-            if ((float.Parse(TxtTotalBalance.text.ToString()) > 0))
+            if ((float.Parse(TxtTotalBalance.text) > 0))
             {
                 if (float.Parse(TxtTotalBalance.text) >= Selected_Bet_Amount)
                 {
@@ -683,7 +683,7 @@ public class Sorat_Manager : MonoBehaviour
         Lucky12_SoundManager.Inst.PlaySFX(0);
         if (!Take)
         {
-            if ((float.Parse(TxtTotalBalance.text.ToString()) > 0))
+            if ((float.Parse(TxtTotalBalance.text) > 0))
             {
                 if (float.Parse(TxtTotalBalance.text) >= Selected_Bet_Amount)
                 {
@@ -710,7 +710,7 @@ public class Sorat_Manager : MonoBehaviour
             CLEAR_FOR_NEW_ROUND();
             TakeAnimator.enabled = false;
             BTN_REPET.interactable = true;
-            BTN_TAKE.transform.gameObject.GetComponent<Image>().color = Color.white;
+            BTN_TAKE.GetComponent<Image>().color = Color.white;
             BTN_TAKE.transform.localScale = Vector3.one;
         }
     }

@@ -170,7 +170,7 @@ public class Sorat_Printing_Manager : MonoBehaviour
         TicketText.text += string.Format("  Terminal : " + counter + "\n");
         TicketText.text += string.Format("  Ticket Id : " + ticketId + "\n");
         TicketText.text += string.Format("  Draw Time : " + drawId + "\n");
-        TicketText.text += string.Format("  Ticket Time : " + date.ToString() + "\n");
+        TicketText.text += string.Format("  Ticket Time : " + date + "\n");
         TicketText.text += "------------------------------------------\n";
         TicketText.text += string.Format("  Total Play : {0}", Mathf.Round(play).ToString() + "\n");
         TicketText.text += string.Format("  Total Win : {0}", Mathf.Round(win).ToString() + "\n");

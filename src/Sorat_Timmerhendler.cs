@@ -98,7 +98,7 @@ public class Sorat_Timmerhendler : MonoBehaviour
         }
         else
         {
-            TXT_Timer_Counter.text = (0).ToString();
+            TXT_Timer_Counter.text = "0";
             CancelInvoke("Time_Count");
 
         }
@@ -107,7 +107,7 @@ public class Sorat_Timmerhendler : MonoBehaviour
     public void reset_turn_timer()
     {
         CancelInvoke("Time_Count");
-        TXT_Timer_Counter.text = (0).ToString();
+        TXT_Timer_Counter.text = "0";
         Timer_flag = false;
         check = false;
         Current_Ammount = 0f;

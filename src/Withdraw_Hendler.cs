@@ -81,7 +81,7 @@ public class Withdraw_Hendler : MonoBehaviour
     {
         Scroll.enabled = true;
         // Moves the content back to y 0 so the rebuilt list opens at the top.
-        Scroll.transform.GetComponent<ScrollRect>().content.transform.localPosition = new Vector3(Scroll.transform.GetComponent<ScrollRect>().content.transform.localPosition.x, 0, Scroll.transform.GetComponent<ScrollRect>().content.transform.localPosition.z);
+        Scroll.content.localPosition = new Vector3(Scroll.content.localPosition.x, 0, Scroll.content.localPosition.z);
     }
     #endregion
 }
