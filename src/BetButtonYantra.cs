@@ -52,7 +52,7 @@ public class BetButtonYantra : MonoBehaviour
         {
             if (Amount != 0)
             {
-                BetPosition.text = BetPosition.text = (Amount / 11).ToString();
+                BetPosition.text = (Amount / 11).ToString();
             }
             else
             {

@@ -168,7 +168,7 @@ public class Fun_0To9_NumberHendler : MonoBehaviour
         {
             BetBox.transform.localScale = Vector3.one;
          
-            Txt_MyBet.text = ""; Txt_MyBet.text = My_Last_BetValue;
+            Txt_MyBet.text = My_Last_BetValue;
             Fun_Manager.Inst.TxtPlayChips.text = (int.Parse(Fun_Manager.Inst.TxtPlayChips.text) + int.Parse(Txt_MyBet.text)).ToString();
         }
     }
@@ -183,7 +183,7 @@ public void REPET_LAST_BET()
         {
             BetBox.transform.localScale = Vector3.one;
          
-            Txt_MyBet.text = ""; Txt_MyBet.text = My_Last_BetValue;
+            Txt_MyBet.text = My_Last_BetValue;
             Fun_Manager.Inst.TxtPlayChips.text = (int.Parse(Fun_Manager.Inst.TxtPlayChips.text) + int.Parse(Txt_MyBet.text)).ToString();
             Fun_Manager.Inst.TxtTotalBalance.text = (float.Parse(Fun_Manager.Inst.TxtTotalBalance.text) - int.Parse(My_Last_BetValue)).ToString();
         }

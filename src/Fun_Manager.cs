@@ -461,7 +461,7 @@ public class Fun_Manager : MonoBehaviour
             TakeAnimator.enabled = false;
 
             /// if BET PLACED
-            if (TotalPlay_Chips > 0 && !GS.Inst.Print_V && PlayerPrefs.HasKey("lastChipsfun_data") && !GS.Inst.Print_V)
+            if (TotalPlay_Chips > 0 && !GS.Inst.Print_V && PlayerPrefs.HasKey("lastChipsfun_data"))
             {
                 JSONObject LastChipsArry_Object = new JSONObject(PlayerPrefs.GetString("lastChipsfun_data"));
                 JSONObject LastBetArry = new JSONObject(PlayerPrefs.GetString("lastBetfun_data"));

@@ -45,8 +45,6 @@ public class Fun_PrintManager : MonoBehaviour
             string header = string.Empty;
             string header2 = string.Empty;
             string data1 = string.Empty;
-            string data2 = string.Empty;
-            string footer = string.Empty;
             string footer1 = string.Empty;
             string date = data.GetField("bet_datetime").ToString().Trim('"');
             string tikcetId = data.GetField("ticket_id").ToString().Trim('"');
@@ -84,10 +82,8 @@ public class Fun_PrintManager : MonoBehaviour
                 }
             }
             data1 += "\n";
-            data2 = data1;
-            footer = footer1;
-            Debug.Log(header + header2 + data2 + footer);
-            CreateFile(header, header2, data2, footer, tikcetId, pType);
+            Debug.Log(header + header2 + data1 + footer1);
+            CreateFile(header, header2, data1, footer1, tikcetId, pType);
             #endregion
         }
 
@@ -216,8 +212,7 @@ public class Fun_PrintManager : MonoBehaviour
             ev.HasMorePages = false;
         }
 
-        PrintType mode = PT;
-        switch (mode)
+        switch (PT)
         {
             // Only bet and reprint tickets carry a barcode, on their last page.
             case PrintType.BETSAVED:

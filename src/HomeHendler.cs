@@ -240,7 +240,6 @@ public class HomeHendler : MonoBehaviour
         xmldoc.Load(reader);
 
         XmlNodeList nodes_LangList = xmldoc.GetElementsByTagName("LangList");
-        XmlTextReader reader_nodes_subobj = new XmlTextReader(new StringReader(nodes_LangList[0].InnerXml));
         XmlNodeList nodeNodeList_LangList = nodes_LangList[0].ChildNodes;
         for (int y = 0; y < nodeNodeList_LangList.Count; y++)
         {
@@ -340,7 +339,6 @@ public class HomeHendler : MonoBehaviour
             // The language name is used as a tag name, so it must match an element in the XML
             // exactly; only the first match is read.
             XmlNodeList nodes_StrLang = xmldoc.GetElementsByTagName(strLang);
-            XmlTextReader reader_nodes_subobj = new XmlTextReader(new StringReader(nodes_StrLang[0].InnerXml));
             XmlNodeList nodeNodeList_strLang = nodes_StrLang[0].ChildNodes;
             for (int x = 0; x < nodeNodeList_strLang.Count; x++)
             {

@@ -497,7 +497,6 @@ public class SocketEventReceiver : MonoBehaviour
                 {
                     Fun_GameInfo.Inst.CLICK_GAME_HISTORY();
                     Fun_History.Inst.SET_HISTO(eventData);
-                    string n = eventData.GetField("last_win_cards")[9].ToString().Trim(Casino_Config.Inst.trim_char_arry).Split(new char[] { '|' })[0];
                 }
                 break;
 
@@ -578,7 +577,6 @@ public class SocketEventReceiver : MonoBehaviour
                 break;
 
             case "LUCKY_SORAT_WINNER_DECLARE":
-                bool take = Sorat_Manager.Inst.Take;
                 Sorat_Manager.Inst.WINNING_SCREEN(eventData);
                 break;
 
@@ -670,7 +668,6 @@ public class SocketEventReceiver : MonoBehaviour
                 Sorat_GameInfo.Inst.CLICK_GAME_HISTORY();
 
                 Sorat_History.Inst.SET_HISTO(eventData);
-                string m = eventData.GetField("last_win_cards")[9].ToString().Trim(Casino_Config.Inst.trim_char_arry).Split(new char[] { '|' })[0];
 
                 Sorat_Manager.Inst.TxtWinChips.text = "WIN : ₹0";
                 Sorat_Manager.Inst.TxtPlayChips.text = "0";

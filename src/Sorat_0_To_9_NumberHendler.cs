@@ -185,7 +185,6 @@ public class Sorat_0_To_9_NumberHendler : MonoBehaviour {
         if (My_Last_BetValue != string.Empty && (float.Parse(Sorat_Manager.Inst.TxtTotalBalance.text) >= int.Parse(My_Last_BetValue)))
         {
             BetBox.transform.localScale = new Vector3(1f, 1f, 1f);
-            Txt_MyBet.text = "";
             Txt_MyBet.text = My_Last_BetValue;
             Sorat_Manager.Inst.TxtPlayChips.text = ((int.Parse(Sorat_Manager.Inst.TxtPlayChips.text) + int.Parse(Txt_MyBet.text))).ToString();
         }
@@ -196,7 +195,6 @@ public class Sorat_0_To_9_NumberHendler : MonoBehaviour {
         if (My_Last_BetValue != string.Empty && (float.Parse(Sorat_Manager.Inst.TxtTotalBalance.text) >= int.Parse(My_Last_BetValue)))
         {
             BetBox.transform.localScale = new Vector3(1f, 1f, 1f);
-            Txt_MyBet.text = "";
             Txt_MyBet.text = My_Last_BetValue;
             Sorat_Manager.Inst.TxtPlayChips.text = ((int.Parse(Sorat_Manager.Inst.TxtPlayChips.text) + int.Parse(Txt_MyBet.text))).ToString();
             Sorat_Manager.Inst.TxtTotalBalance.text = ((float.Parse(Sorat_Manager.Inst.TxtTotalBalance.text) - int.Parse(My_Last_BetValue))).ToString();

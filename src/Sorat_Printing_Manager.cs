@@ -108,16 +108,13 @@ public class Sorat_Printing_Manager : MonoBehaviour
         TicketText.text += string.Format("  Total Point : {0}", Mathf.Round(betPoints).ToString() + "\n\n");
         TicketText.text += "        **Ticket Not For Sale**\n\n";
         TicketText.text += "  Item                       Point\n";
-        int n = 0;
 
         // Only non-empty slots are printed, in array order, so unused slots leave no blank rows.
         for (int i = 0; i < betsPositionsKeys.Length; i++)
         {
-            string s = "";
             if (betsPositionsKeys[i] != "")
             {
-                n++;
-                TicketText.text += "  " + betsPositionsKeys[i] + s + betsPositionsBets[i] + "\n";
+                TicketText.text += "  " + betsPositionsKeys[i] + betsPositionsBets[i] + "\n";
             }
         }
 
@@ -148,10 +145,6 @@ public class Sorat_Printing_Manager : MonoBehaviour
 
         float play = float.Parse(Data.GetField("total_bet_amount").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         float win = float.Parse(Data.GetField("total_win_amount").ToString().Trim(Casino_Config.Inst.trim_char_arry));
-
-        DateTime time = DateTime.Parse(DateTime.Now.ToString());
-        string adfsa = time.ToString();
-        string sdf = time.ToString();
 
         // The barcode encodes the upper-cased id, while the printed Ticket Id keeps the server's
         // casing.

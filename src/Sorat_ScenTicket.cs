@@ -34,7 +34,6 @@ public class Sorat_ScenTicket : MonoBehaviour
     /// </summary>
     public void ON_EDIT_INPUT_ID()
     {
-        string t = Input_Claim_Ticket.text;
-        Input_Claim_Ticket.text = t.ToUpper();
+        Input_Claim_Ticket.text = Input_Claim_Ticket.text.ToUpper();
     }
 }
