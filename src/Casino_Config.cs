@@ -103,7 +103,7 @@ public class Casino_Config : MonoBehaviour
                     float time = float.Parse(wwwDATA.GetField("Maintenance").GetField("dtdiff").ToString());
                     isUnderMaintence = true;
                     StartCoroutine(StartTimer(time));
-                    maintenancePopup.transform.localScale = new Vector3(1f, 1f, 1f);
+                    maintenancePopup.transform.localScale = Vector3.one;
                     yield break;
                 }
                 else if (appVersion != Application.version)
@@ -112,8 +112,8 @@ public class Casino_Config : MonoBehaviour
                     string excUrl = wwwDATA.GetField("gameVersions").GetField("exe_url").ToString().Trim(trim_char_arry);
                     versionUpDateBtn.onClick.RemoveAllListeners();
                     versionUpDateBtn.onClick.AddListener(()=> { Application.OpenURL(excUrl); });
-                    versionUpDateBtn.onClick.AddListener(() =>{ versionUpDatePopup.transform.localScale = new Vector3(0f, 0f, 0f); });
-                    versionUpDatePopup.transform.localScale = new Vector3(1f, 1f, 1f);
+                    versionUpDateBtn.onClick.AddListener(() =>{ versionUpDatePopup.transform.localScale = Vector3.zero; });
+                    versionUpDatePopup.transform.localScale = Vector3.one;
                     yield break;
                 }
                 else
@@ -142,7 +142,7 @@ public class Casino_Config : MonoBehaviour
             {
                 isUnderMaintence = false;
                 StartCoroutine(CheckHTTPCall());
-                maintenancePopup.transform.localScale = new Vector3(0f,0f,0f);
+                maintenancePopup.transform.localScale = Vector3.zero;
             }
             yield return null;
         }

@@ -56,7 +56,7 @@ public class Fun_Bet_Selection : MonoBehaviour, IPointerEnterHandler , IPointerE
         else
         {
             Selected = false;
-            transform.localScale = new Vector3(1f, 1f, 1);
+            transform.localScale = Vector3.one;
         }
     }
 
@@ -66,7 +66,7 @@ public class Fun_Bet_Selection : MonoBehaviour, IPointerEnterHandler , IPointerE
     public void IM_NOT_SELECTED(string action)
     {      
         Selected = false;
-        transform.localScale = new Vector3(1, 1, 1);   
+        transform.localScale = Vector3.one;   
 
     }
     public void OnPointerEnter(PointerEventData eventData)

@@ -203,7 +203,7 @@ public class Fun_GameInfo : MonoBehaviour
 
     private void Scroll_START()
     {
-        Scroll_Content.anchoredPosition3D = new Vector3(0, 0, 0);
+        Scroll_Content.anchoredPosition3D = Vector3.zero;
         Scroll_HistAndReport.enabled = true;
     }
     public void CLOSE_INFO_SCREEN()

@@ -58,7 +58,7 @@ public class Sorat_0_To_9_NumberHendler : MonoBehaviour {
 
             // A zero scale means no bet is shown yet on this number, so the stake becomes the
             // whole bet.
-            BetBox.transform.localScale = new Vector3(1f, 1f, 1f);
+            BetBox.transform.localScale = Vector3.one;
             Txt_MyBet.text = Sorat_Manager.Inst.Selected_Bet_Amount.ToString();
             // While Play_Plus is false, chips in play still shows an earlier value, so it is reset
             // to 0 once before the first addition.
@@ -92,7 +92,7 @@ public class Sorat_0_To_9_NumberHendler : MonoBehaviour {
     {
         if (Txt_MyBet.text != "")
         {
-            BetBox.transform.localScale = new Vector3(0f, 0f, 0f);
+            BetBox.transform.localScale = Vector3.zero;
             Sorat_Manager.Inst.TxtPlayChips.text = (int.Parse(Sorat_Manager.Inst.TxtPlayChips.text) - int.Parse(Txt_MyBet.text)).ToString();
             Sorat_Manager.Inst.TxtTotalBalance.text = (float.Parse(Sorat_Manager.Inst.TxtTotalBalance.text) + int.Parse(Txt_MyBet.text)).ToString();
             Txt_MyBet.text = "";
@@ -100,7 +100,7 @@ public class Sorat_0_To_9_NumberHendler : MonoBehaviour {
         }
         else
         {
-            BetBox.transform.localScale = new Vector3(0f, 0f, 0f);
+            BetBox.transform.localScale = Vector3.zero;
             Txt_MyBet.text = "";
             Sorat_Manager.Inst.Play_Plus = true;
         }
@@ -128,7 +128,7 @@ public class Sorat_0_To_9_NumberHendler : MonoBehaviour {
         }
         else
         {
-            BetBox.transform.localScale = new Vector3(0f, 0f, 0f);
+            BetBox.transform.localScale = Vector3.zero;
             if (Txt_MyBet.text != "")
             {
                 Sorat_Manager.Inst.TxtPlayChips.text = (int.Parse(Sorat_Manager.Inst.TxtPlayChips.text) - int.Parse(Txt_MyBet.text)).ToString();
@@ -171,7 +171,7 @@ public class Sorat_0_To_9_NumberHendler : MonoBehaviour {
     /// </summary>
     public void IM_CLEAR()
     {
-        BetBox.transform.localScale = new Vector3(0f, 0f, 0f);
+        BetBox.transform.localScale = Vector3.zero;
         Txt_MyBet.text = "";
         Sorat_Manager.Inst.Play_Plus = true;
     }
@@ -184,7 +184,7 @@ public class Sorat_0_To_9_NumberHendler : MonoBehaviour {
     {
         if (My_Last_BetValue != string.Empty && (float.Parse(Sorat_Manager.Inst.TxtTotalBalance.text) >= int.Parse(My_Last_BetValue)))
         {
-            BetBox.transform.localScale = new Vector3(1f, 1f, 1f);
+            BetBox.transform.localScale = Vector3.one;
             Txt_MyBet.text = My_Last_BetValue;
             Sorat_Manager.Inst.TxtPlayChips.text = ((int.Parse(Sorat_Manager.Inst.TxtPlayChips.text) + int.Parse(Txt_MyBet.text))).ToString();
         }
@@ -194,7 +194,7 @@ public class Sorat_0_To_9_NumberHendler : MonoBehaviour {
     {
         if (My_Last_BetValue != string.Empty && (float.Parse(Sorat_Manager.Inst.TxtTotalBalance.text) >= int.Parse(My_Last_BetValue)))
         {
-            BetBox.transform.localScale = new Vector3(1f, 1f, 1f);
+            BetBox.transform.localScale = Vector3.one;
             Txt_MyBet.text = My_Last_BetValue;
             Sorat_Manager.Inst.TxtPlayChips.text = ((int.Parse(Sorat_Manager.Inst.TxtPlayChips.text) + int.Parse(Txt_MyBet.text))).ToString();
             Sorat_Manager.Inst.TxtTotalBalance.text = ((float.Parse(Sorat_Manager.Inst.TxtTotalBalance.text) - int.Parse(My_Last_BetValue))).ToString();
@@ -214,7 +214,7 @@ public class Sorat_0_To_9_NumberHendler : MonoBehaviour {
 
     public void Reset_WinAnim()
     {
-        WinBox.transform.localScale = new Vector3(0f, 0f, 0f);
+        WinBox.transform.localScale = Vector3.zero;
         WinAnimator.enabled = false;
     }
     #endregion

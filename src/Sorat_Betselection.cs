@@ -65,7 +65,7 @@ public class Sorat_Betselection : MonoBehaviour,IPointerEnterHandler ,IPointerEx
         else
         {
             Selected = false;
-            transform.localScale = new Vector3(1f, 1f, 1f);
+            transform.localScale = Vector3.one;
 
         }
 
@@ -73,7 +73,7 @@ public class Sorat_Betselection : MonoBehaviour,IPointerEnterHandler ,IPointerEx
     public void IM_NOT_SELECTED(string action)
     {
         Selected = false;
-        transform.localScale = new Vector3(1f, 1f, 1f);
+        transform.localScale = Vector3.one;
 
     }
 
