@@ -140,8 +140,6 @@ public class JSPrinterManager : MonoBehaviour
             string footer = string.Empty;
 
             string playAmount = data.GetField("game_lists")[0].GetField("play_amount").ToString().Trim('"');
-            string cancelAmount = data.GetField("game_lists")[0].GetField("cancel_amount").ToString().Trim('"');
-            string electricityAmount = data.GetField("game_lists")[0].GetField("commission_amount").ToString().Trim('"');
             string winAmount = data.GetField("game_lists")[0].GetField("win_amount").ToString().Trim('"');
             string ntpAmount = data.GetField("game_lists")[0].GetField("ntp_amount").ToString().Trim('"');
             // Text before the first "by" is the GST number. Text after it, up to any next "by", is

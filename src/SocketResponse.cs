@@ -142,7 +142,6 @@ public class SocketResponse : MonoBehaviour
 
     void CancelBet()
     {
-        float creditPoint = float.Parse(data.GetField("user").GetField("creditPoint").ToString());
         // Quotes are trimmed because a JSON string field keeps them in ToString. The popup closes
         // after 2 s.
         YantraGM.Instance.cancelErrorTxt.text = data.GetField("msg").ToString().Trim(new char[] { '"' });

@@ -262,7 +262,6 @@ public class Sorat_Manager : MonoBehaviour
         {
             JSONObject req = new JSONObject();
 
-            JSONObject main_data__ = new JSONObject();
             JSONObject data_ = new JSONObject();
             JSONObject Bet_Details = new JSONObject();
             JSONObject BET_KEY = new JSONObject();

@@ -31,7 +31,6 @@ public class Sorat_Printing_Manager : MonoBehaviour
     {
         Debug.Log("TICK DATA ::" + ticketData);
 
-        string date = ticketData.GetField("createdAt").ToString().Trim(Casino_Config.Inst.trim_char_arry);
         string counter = ticketData.GetField("game_id").ToString().Trim(Casino_Config.Inst.trim_char_arry);
         string ticketId = ticketData.GetField("ticket_id").ToString().Trim(Casino_Config.Inst.trim_char_arry);
         float totalBetPoints = float.Parse(ticketData.GetField("total_bet_amount").ToString().Trim(Casino_Config.Inst.trim_char_arry));
