@@ -478,7 +478,7 @@ public class Fun_GameInfo : MonoBehaviour
     /// Walks every yantraViewPrefebs slot, so betPosition and yantraNameList must be at least that
     /// long. A zero bet hides the slot.
     /// </summary>
-    internal void SetViewPopupDate(List<int> betPosition, String winPosition, String won, String xValue)
+    internal void SetViewPopupData(List<int> betPosition, String winPosition, String won, String xValue)
     {
         for (var index = 0; index < yantraViewPrefebs.Count; index++)
         {

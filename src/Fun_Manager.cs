@@ -312,7 +312,7 @@ public class Fun_Manager : MonoBehaviour
         PreeLoader.Inst.Stop_Loader();
         Take = false;
 
-        string msgg = data.GetField("game_state").ToString().Trim(Casino_Config.Inst.trim_char_arry);
+        string _gameState = data.GetField("game_state").ToString().Trim(Casino_Config.Inst.trim_char_arry);
 
         /// Game ID
         GameID = data.GetField("game_id").ToString().Trim(Casino_Config.Inst.trim_char_arry);
@@ -401,7 +401,7 @@ public class Fun_Manager : MonoBehaviour
 
         // Only timers above 1 s are restored. With 10 s or less left, betting stays locked,
         // matching the cutoff used during a live round.
-        if (msgg == "game_timer_start")
+        if (_gameState == "game_timer_start")
         {
             GameMainTimer = int.Parse(data.GetField("timer").ToString().Trim(Casino_Config.Inst.trim_char_arry));
             if (GameMainTimer > 1)
@@ -422,7 +422,7 @@ public class Fun_Manager : MonoBehaviour
                 BTN_REPET.interactable = false;
             }
         }
-        else if (msgg == "start_spin")
+        else if (_gameState == "start_spin")
         {
             DISABLE_BUTTON_AFTER_10SEC(false);
             GameSpinTimer = int.Parse(data.GetField("timer").ToString().Trim(Casino_Config.Inst.trim_char_arry));

@@ -70,7 +70,7 @@ public class Fun_PFB_History : MonoBehaviour
             if (Txt_Results.text != "")
             {
                 SetListElements();
-                Fun_GameInfo.Inst.SetViewPopupDate(betPosition, Txt_Results.text, Txt_Won.text, reward.ToString());
+                Fun_GameInfo.Inst.SetViewPopupData(betPosition, Txt_Results.text, Txt_Won.text, reward.ToString());
             }
         }
         else
@@ -140,9 +140,9 @@ public class Fun_PFB_History : MonoBehaviour
             }
             else if (reward == 3)
             {
-                string[] abc = Txt_Results.text.Split('-');
-                int resultOne = int.Parse(abc[0]);
-                int resultTwo = int.Parse(abc[1]);
+                string[] FinalRes = Txt_Results.text.Split('-');
+                int resultOne = int.Parse(FinalRes[0]);
+                int resultTwo = int.Parse(FinalRes[1]);
                 doubleDhamakaImage1.sprite = resultSprite[resultOne];
                 doubleDhamakaImage2.sprite = resultSprite[resultTwo];
                 doubleDhamakaObject.gameObject.SetActive(true);

@@ -14,7 +14,7 @@ public class Fun_Spinner : MonoBehaviour
     public RectTransform Spin_Rect;
     bool spinning;
     float anglePerItem;
-    int randomTime;
+    int spinTime;
     int itemNumber, SpinIndex;
     public Animator FunBallAnimetor;
 
@@ -32,12 +32,12 @@ public class Fun_Spinner : MonoBehaviour
             Fun_Manager.Inst.SpinDimondAnimator.enabled = true;
         }
         FunBallAnimetor.enabled = true;
-        randomTime = time;
+        spinTime = time;
         itemNumber = Get_Actual_SpinValue(number);
         // The angle is whole negative turns plus the slot angle. For example, time 3 and number 3
         // give slot 4, so -1080 + 72 = -1008 degrees.
-        var maxAngle = 360 * -randomTime + (itemNumber * anglePerItem);
-        StartCoroutine(SpinTheWheel(1.45f * randomTime, maxAngle));
+        var maxAngle = 360 * -spinTime + (itemNumber * anglePerItem);
+        StartCoroutine(SpinTheWheel(1.45f * spinTime, maxAngle));
     }
     IEnumerator SpinTheWheel(float time, float maxAngle)
     {

@@ -395,10 +395,10 @@ public class HomeHendler : MonoBehaviour
 
         for (int i = 0; i < data.GetField("lists").Count; i++)
         {
-            GameObject Hj = Instantiate(PFB_CHILD, childContent.transform);
+            GameObject child = Instantiate(PFB_CHILD, childContent.transform);
 
-            JunkList.Add(Hj);
-            Hj.GetComponent<ChildPrefeb>().SET_DATA(data.GetField("lists")[i]);
+            JunkList.Add(child);
+            child.GetComponent<ChildPrefeb>().SET_DATA(data.GetField("lists")[i]);
         }
     }
 

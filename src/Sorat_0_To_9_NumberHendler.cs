@@ -141,28 +141,28 @@ public class Sorat_0_To_9_NumberHendler : MonoBehaviour {
     }
 
     /// <summary>
-    /// c2 equals the current bet, so the bet doubles: 40 becomes 80, the balance drops by 40 and
-    /// chips in play rise by 40. Nothing happens when no bet is placed or the double is over the
-    /// bet limit.
+    /// Copy_Amount equals the current bet, so the bet doubles: 40 becomes 80, the balance drops by
+    /// 40 and chips in play rise by 40. Nothing happens when no bet is placed or the double is over
+    /// the bet limit.
     /// </summary>
     public void IM_DOUBLE()
     {
-        int c2 = 0;
+        int Copy_Amount = 0;
         if (Txt_MyBet.text != "")
         {
-            c2 = int.Parse(Txt_MyBet.text);
+            Copy_Amount = int.Parse(Txt_MyBet.text);
         }
-        if (Txt_MyBet.text != "" && float.Parse(Sorat_Manager.Inst.TxtTotalBalance.text) >= Sorat_Manager.Inst.Selected_Bet_Amount && float.Parse(Sorat_Manager.Inst.TxtTotalBalance.text) >= c2 && c2 + c2 <= Sorat_Manager.Inst.Min_OUT)
+        if (Txt_MyBet.text != "" && float.Parse(Sorat_Manager.Inst.TxtTotalBalance.text) >= Sorat_Manager.Inst.Selected_Bet_Amount && float.Parse(Sorat_Manager.Inst.TxtTotalBalance.text) >= Copy_Amount && Copy_Amount + Copy_Amount <= Sorat_Manager.Inst.Min_OUT)
         {
-            int c1 = int.Parse(Txt_MyBet.text);
-            Debug.Log("C1 :" + c1);
-            Debug.Log("C2 :" + c2);
+            int Your_Bet = int.Parse(Txt_MyBet.text);
+            Debug.Log("C1 :" + Your_Bet);
+            Debug.Log("C2 :" + Copy_Amount);
 
-            int sum = c1 + c2;
+            int sum = Your_Bet + Copy_Amount;
             Debug.Log("SUM :" + sum);
             Txt_MyBet.text = sum.ToString();
-            Sorat_Manager.Inst.TxtTotalBalance.text = ((float.Parse(Sorat_Manager.Inst.TxtTotalBalance.text) - c2)).ToString();
-            Sorat_Manager.Inst.TxtPlayChips.text = ((int.Parse(Sorat_Manager.Inst.TxtPlayChips.text) + c2)).ToString();
+            Sorat_Manager.Inst.TxtTotalBalance.text = ((float.Parse(Sorat_Manager.Inst.TxtTotalBalance.text) - Copy_Amount)).ToString();
+            Sorat_Manager.Inst.TxtPlayChips.text = ((int.Parse(Sorat_Manager.Inst.TxtPlayChips.text) + Copy_Amount)).ToString();
         }
     }
 

@@ -102,12 +102,12 @@ public class Sorat_GameInfo : MonoBehaviour
         PreeLoader.Inst.Stop_Loader();
         for (int k = 0; k < data.GetField("game_lists").Count; k++)
         {
-            GameObject g11 = Instantiate(PFB_GAME_HIST, GameObject.Find("Game_InfoContent").transform);
-            JunkList.Add(g11);
-            g11.GetComponent<Sorat_PFB_Hist>().SET_DATA(data.GetField("game_lists")[k], k + 1);
+            GameObject G_hisT = Instantiate(PFB_GAME_HIST, GameObject.Find("Game_InfoContent").transform);
+            JunkList.Add(G_hisT);
+            G_hisT.GetComponent<Sorat_PFB_Hist>().SET_DATA(data.GetField("game_lists")[k], k + 1);
             // Clicking the first row selects it, so the details and reprint act on a real row. An
             // empty list leaves the previous selection in place.
-            if (k.Equals(0)) g11.GetComponent<Sorat_PFB_Hist>().ON_ROW_Click();
+            if (k.Equals(0)) G_hisT.GetComponent<Sorat_PFB_Hist>().ON_ROW_Click();
         }
         Scroll_START();
     }
@@ -118,9 +118,9 @@ public class Sorat_GameInfo : MonoBehaviour
         PreeLoader.Inst.Stop_Loader();
         for (int k = 0; k < data.GetField("game_lists").Count; k++)
         {
-            GameObject g11 = Instantiate(PFB_GAME_REPORT, GameObject.Find("Game_InfoContent").transform);
-            JunkList.Add(g11);
-            g11.GetComponent<Sorat_PFB_Report>().SET_DATA(data.GetField("game_lists")[k]);
+            GameObject G_hisT = Instantiate(PFB_GAME_REPORT, GameObject.Find("Game_InfoContent").transform);
+            JunkList.Add(G_hisT);
+            G_hisT.GetComponent<Sorat_PFB_Report>().SET_DATA(data.GetField("game_lists")[k]);
             // Report reprint always uses the first row of the latest report list. An empty list
             // keeps the old value.
             if (k.Equals(0)) RePrint_ReportData = data.GetField("game_lists")[k];
@@ -135,9 +135,9 @@ public class Sorat_GameInfo : MonoBehaviour
         PreeLoader.Inst.Stop_Loader();
         for (int k = 0; k < data.GetField("game_lists").Count; k++)
         {
-            GameObject g11 = Instantiate(PFB_GAME_TURNOVER, GameObject.Find("Game_TurnoverContent").transform);
-            JunkTList.Add(g11);
-            g11.GetComponent<Fun_PFB_Report>().SET_GAME_TURNOVER_DATA(data.GetField("game_lists")[k]);
+            GameObject G_hisT = Instantiate(PFB_GAME_TURNOVER, GameObject.Find("Game_TurnoverContent").transform);
+            JunkTList.Add(G_hisT);
+            G_hisT.GetComponent<Fun_PFB_Report>().SET_GAME_TURNOVER_DATA(data.GetField("game_lists")[k]);
         }
     }
     public void Destroyee_junkT()

@@ -148,7 +148,7 @@ public class Sorat_Printing_Manager : MonoBehaviour
         // The barcode encodes the upper-cased id, while the printed Ticket Id keeps the server's
         // casing.
         currticketId = ticketId.ToUpper();
-        Texture2D tex = generateQR(currticketId);
+        Texture2D tex = generateBarcode(currticketId);
         Debug.Log(barcodePath + "\\barPlay" + currticketId + ".png");
         SaveTextureAsPNG(tex, barcodePath + "\\barPlay" + currticketId + ".png");
         TicketText.text = "";
@@ -190,7 +190,7 @@ public class Sorat_Printing_Manager : MonoBehaviour
         string To = time.ToString();
 
         currticketId = "AAA122AA";
-        Texture2D tex = generateQR(currticketId);
+        Texture2D tex = generateBarcode(currticketId);
         Debug.Log(barcodePath + "\\barPlay" + currticketId + ".png");
         SaveTextureAsPNG(tex, barcodePath + "\\barPlay" + currticketId + ".png");
         TicketText.text = "";
@@ -278,7 +278,7 @@ public class Sorat_Printing_Manager : MonoBehaviour
 
 
         currticketId = ticketId.ToUpper();
-        Texture2D tex = generateQR(ticketId.ToUpper());
+        Texture2D tex = generateBarcode(ticketId.ToUpper());
         Debug.Log(barcodePath + "\\barPlay" + currticketId + ".png");
         SaveTextureAsPNG(tex, barcodePath + "\\barPlay" + currticketId + ".png");
         GenerateFileForPrint(ticketId, betPoints, terminal, ticketTime);
@@ -331,7 +331,7 @@ public class Sorat_Printing_Manager : MonoBehaviour
     /// Returns a 256×50 Code 128 texture. The encoder's pixel array must match this size for
     /// SetPixels32.
     /// </summary>
-    public Texture2D generateQR(string text)
+    public Texture2D generateBarcode(string text)
     {
         var encoded = new Texture2D(256, 50);
         var color32 = Encode(text, encoded.width, encoded.height);

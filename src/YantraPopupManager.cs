@@ -346,7 +346,7 @@ public class YantraPopupManager : MonoBehaviour
     /// that many items. Rows with zero quantity are hidden. winPosition holds one index, or two
     /// comma-separated indexes like "2,7" when xValue is "3".
     /// </summary>
-    internal void SetViewPopupDate(List<int> betPosition,string winPosition, string won ,string xValue)
+    internal void SetViewPopupData(List<int> betPosition,string winPosition, string won ,string xValue)
     {
         for (int i = 0; i < yantraViewPrefebs.Count; i++)
         {

@@ -43,7 +43,7 @@ public class YantraTicketRecordPrefeb : MonoBehaviour
         SetListElements();
         // betPosition is refreshed from position first, so the popup sees this row's ticket. It
         // needs at least 10 items or the copy throws.
-        YantraPopupManager.instance.SetViewPopupDate(betPosition,winPosition,Win.text,winXValue);
+        YantraPopupManager.instance.SetViewPopupData(betPosition,winPosition,Win.text,winXValue);
     }
 
 
