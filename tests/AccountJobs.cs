@@ -2,11 +2,11 @@ using System;
 using System.IO;
 using Xunit;
 
-/// <summary>J1-J12: the start, the login and the home screen.</summary>
+/// <summary>The start, the login and the home screen.</summary>
 public class AccountJobs
 {
     [Fact]
-    public void J1_Start_WaitsOutMaintenanceThenConnects()
+    public void Start_WaitsOutMaintenanceThenConnects()
     {
         var server = new Server(("MAINTENANCE_SECONDS", "5"));
         try
@@ -25,7 +25,7 @@ public class AccountJobs
     }
 
     [Fact]
-    public void J1_ServerDown_AsksAgainOnceASecond()
+    public void ServerDown_AsksAgainOnceASecond()
     {
         using (var s = new Session(settings: ("CASINO_BASE_URL", "http://127.0.0.1:1/")))
         {
@@ -36,7 +36,7 @@ public class AccountJobs
     }
 
     [Fact]
-    public void J1_OtherServerVersion_ShowsTheUpdatePopupAndDoesNotConnect()
+    public void OtherServerVersion_ShowsTheUpdatePopupAndDoesNotConnect()
     {
         using (var s = new Session(appVersion: "0.9"))
         {
@@ -48,7 +48,7 @@ public class AccountJobs
     }
 
     [Fact]
-    public void J2_Login_LoadsHomeAndKeepsTheUser()
+    public void Login_LoadsHomeAndKeepsTheUser()
     {
         using (var s = Session.LoggedIn("user01"))
         {
@@ -63,7 +63,7 @@ public class AccountJobs
     }
 
     [Fact]
-    public void J2_WrongPassword_ShowsTheServerMessageAndStaysOnLogin()
+    public void WrongPassword_ShowsTheServerMessageAndStaysOnLogin()
     {
         using (var s = new Session())
         {
@@ -78,7 +78,7 @@ public class AccountJobs
     }
 
     [Fact]
-    public void J2_EmptyPassword_ShowsAMessageAndSendsNothing()
+    public void EmptyPassword_ShowsAMessageAndSendsNothing()
     {
         using (var s = new Session())
         {
@@ -90,7 +90,7 @@ public class AccountJobs
     }
 
     [Fact]
-    public void J3_SecondLoginElsewhere_ClosesTheFirstSessionAndReturnsToLogin()
+    public void SecondLoginElsewhere_ClosesTheFirstSessionAndReturnsToLogin()
     {
         using (var first = Session.LoggedIn("user03"))
         using (var second = Session.LoggedIn("user03"))
@@ -106,7 +106,7 @@ public class AccountJobs
     }
 
     [Fact]
-    public void J4_BlockedUser_SeesTheMessageAndGoesBackToLogin()
+    public void BlockedUser_SeesTheMessageAndGoesBackToLogin()
     {
         using (var s = Session.LoggedIn("user04"))
         {
@@ -123,7 +123,7 @@ public class AccountJobs
     }
 
     [Fact]
-    public void J5_J11_TransferToAChild_RedrawsTheWalletAndTheChildList()
+    public void TransferToAChild_RedrawsTheWalletAndTheChildList()
     {
         using (var s = Session.LoggedIn("user05"))
         {
@@ -153,7 +153,7 @@ public class AccountJobs
     }
 
     [Fact]
-    public void J6_Dashboard_ShowsTheUserAndCloseQuits()
+    public void Dashboard_ShowsTheUserAndCloseQuits()
     {
         using (var s = Session.LoggedIn("user06"))
         {
@@ -164,7 +164,7 @@ public class AccountJobs
     }
 
     [Fact]
-    public void J7_ChangePassword_ChecksTheFieldsAndTheNewPasswordWorks()
+    public void ChangePassword_ChecksTheFieldsAndTheNewPasswordWorks()
     {
         using (var s = Session.LoggedIn("user07"))
         {
@@ -191,7 +191,7 @@ public class AccountJobs
     }
 
     [Fact]
-    public void J8_HomeHistory_DefaultsToTodayAndShowsTheTotals()
+    public void HomeHistory_DefaultsToTodayAndShowsTheTotals()
     {
         using (Session s = Sorat.Enter("user08"))
         {
@@ -213,7 +213,7 @@ public class AccountJobs
     }
 
     [Fact]
-    public void J10_Withdraw_RequestIsListedAndCancelledFromItsRow()
+    public void Withdraw_RequestIsListedAndCancelledFromItsRow()
     {
         using (var s = Session.LoggedIn("user10"))
         {
@@ -247,7 +247,7 @@ public class AccountJobs
     }
 
     [Fact]
-    public void J12_SettingsAndNewChildPopup_OpenAndClose()
+    public void SettingsAndNewChildPopup_OpenAndClose()
     {
         using (var s = Session.LoggedIn("user12"))
         {

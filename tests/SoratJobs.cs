@@ -50,7 +50,7 @@ static class Sorat
 public class SoratBoardJobs
 {
     [Fact]
-    public void J23_Enter_ShowsTheGameAndARejoinRedrawsTheBet()
+    public void Enter_ShowsTheGameAndARejoinRedrawsTheBet()
     {
         using (Session s = Sorat.Enter("user26", ("GS_PRINT_V", "false")))
         {
@@ -75,7 +75,7 @@ public class SoratBoardJobs
     }
 
     [Fact]
-    public void J24_Stakes_ChipsClicksDoubleClearRepeatAndTheLimit()
+    public void Stakes_ChipsClicksDoubleClearRepeatAndTheLimit()
     {
         using (Session s = Sorat.Enter("user27"))
         {
@@ -109,7 +109,7 @@ public class SoratBoardJobs
     }
 
     [Fact]
-    public void J25_PlaceBet_PrintsTheTicketWithItsLabels()
+    public void PlaceBet_PrintsTheTicketWithItsLabels()
     {
         using (Session s = Sorat.Enter("user28"))
         {
@@ -144,7 +144,7 @@ public class SoratBoardJobs
 public class SoratRoundJobs
 {
     [Fact]
-    public void J26_Round_CountsDownLocksSpinsToTheWinnerAndCongratulates()
+    public void Round_CountsDownLocksSpinsToTheWinnerAndCongratulates()
     {
         using (Session s = Sorat.Enter("user29"))
         {
@@ -173,7 +173,7 @@ public class SoratRoundJobs
     }
 
     [Fact]
-    public void J25_LastTenSeconds_PlacesTheStakedBetByItself()
+    public void LastTenSeconds_PlacesTheStakedBetByItself()
     {
         using (Session s = Sorat.Enter("user31", ("GS_LAST_10SEC_BET", "true")))
         {
@@ -190,7 +190,7 @@ public class SoratRoundJobs
 public class SoratClaimJobs
 {
     [Fact]
-    public void J27_TicketClaimById_ShowsTheWinAndResetsTheBoardTexts()
+    public void TicketClaimById_ShowsTheWinAndResetsTheBoardTexts()
     {
         using (Session s = Sorat.Enter("user32"))
         {
@@ -215,7 +215,7 @@ public class SoratClaimJobs
     }
 
     [Fact]
-    public void J29_AutoClaim_PaysAWinWhileAwayAndCloseGoesHome()
+    public void AutoClaim_PaysAWinWhileAwayAndCloseGoesHome()
     {
         using (Session s = Sorat.Enter("user33"))
         {
@@ -238,7 +238,7 @@ public class SoratInfoJobs
     const string Rows = "Scroll_HistAndReport/Game_InfoContent/";
 
     [Fact]
-    public void J28_InfoScreen_HistoryClaimCancelReprintReportAndDates()
+    public void InfoScreen_HistoryClaimCancelReprintReportAndDates()
     {
         using (Session s = Sorat.Enter("user34"))
         {

@@ -49,7 +49,7 @@ static class Yantra
 public class YantraBoardJobs
 {
     [Fact]
-    public void J13_Enter_ShowsTheRoundAndLocksBettingUnder20Seconds()
+    public void Enter_ShowsTheRoundAndLocksBettingUnder20Seconds()
     {
         using (Session s = Yantra.Enter("user13"))
         {
@@ -68,7 +68,7 @@ public class YantraBoardJobs
     }
 
     [Fact]
-    public void J14_Stakes_ChargeElevenAUnitAndRefund()
+    public void Stakes_ChargeElevenAUnitAndRefund()
     {
         using (Session s = Yantra.Enter("user14"))
         {
@@ -94,7 +94,7 @@ public class YantraBoardJobs
     }
 
     [Fact]
-    public void J15_J16_PlaceBet_PrintsTheTicketAndF4PrintsItAgain()
+    public void PlaceBet_PrintsTheTicketAndF4PrintsItAgain()
     {
         using (Session s = Yantra.Enter("user15"))
         {
@@ -113,7 +113,7 @@ public class YantraBoardJobs
     }
 
     [Fact]
-    public void J15_NoPrinter_ShowsThePrintError()
+    public void NoPrinter_ShowsThePrintError()
     {
         using (Session s = Yantra.Enter("user09", ("CUPS_SERVER", "/nonexistent")))
         {
@@ -126,7 +126,7 @@ public class YantraBoardJobs
     }
 
     [Fact]
-    public void J17_Cancel_RefundsTheLastTicketOfTheRound()
+    public void Cancel_RefundsTheLastTicketOfTheRound()
     {
         using (Session s = Yantra.Enter("user16"))
         {
@@ -145,7 +145,7 @@ public class YantraBoardJobs
     }
 
     [Fact]
-    public void J21_BalanceButtonHidesTheCreditAndQuitGoesHome()
+    public void BalanceButtonHidesTheCreditAndQuitGoesHome()
     {
         using (Session s = Yantra.Enter("user17"))
         {
@@ -163,7 +163,7 @@ public class YantraBoardJobs
     }
 
     [Fact]
-    public void J9_Language_ChosenOnHomeShowsOnTheYantraLabels()
+    public void Language_ChosenOnHomeShowsOnTheYantraLabels()
     {
         using (Session s = Session.LoggedIn("user18"))
         {
@@ -184,7 +184,7 @@ public class YantraBoardJobs
 public class YantraDrawJobs
 {
     [Fact]
-    public void J18_J19_Draw_ShowsTheResultAndTheTicketIsClaimedByBarcode()
+    public void Draw_ShowsTheResultAndTheTicketIsClaimedByBarcode()
     {
         using (Session s = Yantra.Enter("user19"))
         {
@@ -222,7 +222,7 @@ public class YantraInfoJobs
     const string Rows = "Scroll_HistAndReport/Game_InfoContent/";
 
     [Fact]
-    public void J20_InfoScreen_HistoryDetailsClaimReportLogsTurnoverAndEscape()
+    public void InfoScreen_HistoryDetailsClaimReportLogsTurnoverAndEscape()
     {
         using (Session s = Yantra.Enter("user20"))
         {
@@ -275,7 +275,7 @@ public class YantraInfoJobs
     }
 
     [Fact]
-    public void J20_InfoScreen_DatesCancelReprintAndAllClaim()
+    public void InfoScreen_DatesCancelReprintAndAllClaim()
     {
         using (Session s = Yantra.Enter("user21"))
         {
@@ -318,7 +318,7 @@ public class YantraPopupJobs
     const string Records = "TicketRecordPopup/Content/YantraTicketRecordPrefeb(Clone)/";
 
     [Fact]
-    public void J22_ReportPopups_FillFromTheServerAndClaimTakesMoney()
+    public void ReportPopups_FillFromTheServerAndClaimTakesMoney()
     {
         using (Session s = Yantra.Enter("user22"))
         {
