@@ -481,16 +481,17 @@ public class SocketEventReceiver : MonoBehaviour
                 claimPrint rClaim = JsonConvert.DeserializeObject<claimPrint>(eventData.ToString());
                 // The amount is divided by 100 and shown as whole coins: 5000 and 5050 both give
                 // "50".
-                CommenMSG.Inst.MSG("TICKET CLAIM", "Silver Coin " + ((int)(rClaim.total_win_amount / 100)).ToString() + ".");
+                string coins = ((int)(rClaim.total_win_amount / 100)).ToString();
+                CommenMSG.Inst.MSG("TICKET CLAIM", "Silver Coin " + coins + ".");
                 // result_card comes as either "a-b" or a single number. For a single number, 100
                 // and false are passed in place of the second number and the flag.
                 if (rClaim.result_card.Contains("-"))
                 {
                     string[] numbers = rClaim.result_card.Split('-');
 
-                    PrintingManager.Instance.GenerateClaimForPrint(rClaim.ticket_id, rClaim.createdAt.ToString(), rClaim.draw_time.ToString(), int.Parse(numbers[0]), int.Parse(numbers[1]), ((int)(rClaim.total_win_amount / 100)).ToString(), true);
+                    PrintingManager.Instance.GenerateClaimForPrint(rClaim.ticket_id, rClaim.createdAt.ToString(), rClaim.draw_time.ToString(), int.Parse(numbers[0]), int.Parse(numbers[1]), coins, true);
                 }else
-                    PrintingManager.Instance.GenerateClaimForPrint(rClaim.ticket_id, rClaim.createdAt.ToString(), rClaim.draw_time.ToString(), int.Parse(rClaim.result_card), 100, ((int)(rClaim.total_win_amount / 100)).ToString(), false);
+                    PrintingManager.Instance.GenerateClaimForPrint(rClaim.ticket_id, rClaim.createdAt.ToString(), rClaim.draw_time.ToString(), int.Parse(rClaim.result_card), 100, coins, false);
                 // History is refreshed only while the Fun info panel is fully open (scale x of at
                 // least 1).
                 if (Fun_GameInfo.Inst.transform.localScale.x >= 1.0f)
